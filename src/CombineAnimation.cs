@@ -1,0 +1,31 @@
+using System.Linq;
+using UnityEngine;
+
+public class CombineAnimation : MonoBehaviour
+{
+	
+	public GameObject SourceObject;
+	
+	// Use this for initialization
+	void Start ()
+	{
+		Copy ();	
+	}
+
+	void Copy()
+	{
+		if (SourceObject == null) {
+			return;		
+		}
+		var nn = SourceObject.GetComponent<SkinnedMeshRenderer> ();
+		var targetRenderer = GetComponent <SkinnedMeshRenderer> ();
+
+		if (nn == null) {
+			return;			
+		}
+		if (targetRenderer == null) {
+			return;
+		}
+		targetRenderer.bones =nn.bones.Where(b=>targetRenderer.bones.Any(t=> t.name == b.name)).ToArray();
+	}
+}
