@@ -6,7 +6,7 @@ public class CharacterHit : MonoBehaviour {
 	CharacterController CharacterController;
 	
 	NPCInteraction NPCInteraction;
-	CharacterIA CharacterIA;
+	NPCnav CharacterIA;
 	Character character;
 	// Use this for initialization
 	void Start () 
@@ -15,7 +15,7 @@ public class CharacterHit : MonoBehaviour {
 		CharacterController = GetComponent<CharacterController>();
 		
 		NPCInteraction = GetComponentInChildren<NPCInteraction>();
-		CharacterIA = GetComponent<CharacterIA> ();
+		CharacterIA = GetComponent<NPCnav> ();
 		character = GetComponent<Character> ();
         
 		

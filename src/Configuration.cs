@@ -105,6 +105,7 @@ public class Configuration : MonoBehaviour
 
 	public void ToggleEffects(bool active)
 	{
+		PlayerPrefs.SetInt("showEffects", (active == true) ? (1) : (0));
 	}
 
 	private bool SetupToggleButton(string toggle, string pref, bool defaultState)

@@ -352,7 +352,7 @@ public class EventGhost : MonoBehaviour
             if(currentChapter == 0){
                 currentChapter = 1;
                 currentevent = 0;
-                PlayerPrefs.GetInt("GhostChapter", currentChapter);
+                PlayerPrefs.SetInt("GhostChapter", currentChapter);
                 PlayerPrefs.SetInt("GhostCurrentEvent", currentevent);
             }
         }

@@ -353,6 +353,7 @@ public class MenuCodigo : MonoBehaviour
     {
         foreach (var fx in effectosArray)
         {
+            fx.enabled = acction;
         }
     }
 

@@ -191,6 +191,8 @@ public class MenuGame : MonoBehaviour
     
     public void DisablAxis()
     {
+        CrossPlatformInputManager.UnRegisterVirtualAxis("Mouse X");
+        CrossPlatformInputManager.UnRegisterVirtualAxis("Mouse Y");
     }
 
     //regresar de jugar al menú
@@ -250,6 +252,9 @@ public class MenuGame : MonoBehaviour
 
     public void SelectButtonUI()
     {
+        var panel = GameState.pause ? PanelMenu[7] : PanelMenu[currentpanel];
+        UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(null);
+        UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(panel.GetComponentInChildren<Button>().gameObject);
     }
 
     //funciones de los botones
@@ -469,6 +474,10 @@ public class MenuGame : MonoBehaviour
     //apagar usar efectos
     public void ShutdownEffects(bool acction)
     {
+        foreach (var fx in effectosArray)
+        {
+            fx.enabled = acction;
+        }
     }
 
     //Cambios los grarficos

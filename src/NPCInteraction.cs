@@ -197,7 +197,7 @@ public class NPCInteraction : MonoBehaviour {
         }
         // A dead NPC has its target cleared every frame, so it never walks.
         if (!isLive) {
-            NPC.GetComponent<CharacterIA>().SetTarget(null);
+            NPC.GetComponent<NPCnav>().SetTarget(null);
         }
     }
 
@@ -212,12 +212,12 @@ public class NPCInteraction : MonoBehaviour {
                 panelTexto.transform.Find("Panel_Buttons/Button Follow").gameObject.GetComponentInChildren<Text>().text = LanguageManager.GetText("npc_unfollowme");
                 if (mode == NPCmode.AI)//Si es no jugable, tiene que guadar sus puntos de ruta antes de hacerlo.
                 {
-                    firtsPlaces = NPC.GetComponent<CharacterIA>().GetCurrentTarget();
+                    firtsPlaces = NPC.GetComponent<NPCnav>().GetCurrentTarget();
                 }
                 else {
                     firtsPlaces = null;
                 }
-                NPC.GetComponent<CharacterIA>().SetTarget(Player.gameObject.transform);
+                NPC.GetComponent<NPCnav>().SetTarget(Player.gameObject.transform);
                 // Speed is 0.2 while following and 0.1 when back on its own route.
                 NPC.GetComponent<NavMeshAgent>().speed = 0.2f;
                 isFollowPlayer = true;
@@ -225,7 +225,7 @@ public class NPCInteraction : MonoBehaviour {
             }
             else {
                 panelTexto.transform.Find("Panel_Buttons/Button Follow").gameObject.GetComponentInChildren<Text>().text = LanguageManager.GetText("npc_followme");
-                NPC.GetComponent<CharacterIA>().SetTarget(firtsPlaces);
+                NPC.GetComponent<NPCnav>().SetTarget(firtsPlaces);
                 NPC.GetComponent<NavMeshAgent>().speed = 0.1f;
                 isFollowPlayer = false;
             }

@@ -434,7 +434,17 @@ public class NPCcontroller : MonoBehaviour
 
     public void CleanConversation()
     {
-
+        panelTexto.transform.Find("Panel_Buttons/Button Bye").gameObject.GetComponent<Button>().onClick.RemoveListener(Close_Converstation);
+        panelTexto.transform.Find("Panel_Buttons/Button Dances").gameObject.GetComponent<Button>().onClick.RemoveListener(Dance_Action);
+        panelTexto.transform.Find("Panel_Buttons/Button Follow").gameObject.GetComponent<Button>().onClick.RemoveListener(FollowMe);
+        panelTexto.transform.Find("Panel_Buttons/Button Talk").gameObject.GetComponent<Button>().onClick.RemoveListener(ConversationNPC);
+        panelTexto.transform.Find("P_Conversation/Button OK").gameObject.GetComponent<Button>().onClick.RemoveListener(CloseCurrentConversation);
+        if (hasEvent == true)
+        {
+            panelTexto.transform.Find("Panel_Buttons/Button Event").gameObject.GetComponent<Button>().onClick.RemoveListener(EventConversation);
+            panelTexto.transform.Find("Panel_ButtonsEvent/Button No").gameObject.GetComponent<Button>().onClick.RemoveListener(CloseCurrentConversationEvent);
+            panelTexto.transform.Find("Panel_ButtonsEvent/Button Yes").gameObject.GetComponent<Button>().onClick.RemoveListener(StartEvent);
+        }
     }
 
     public void GetPanelText()

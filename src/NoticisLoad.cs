@@ -122,7 +122,7 @@ public class NoticisLoad : MonoBehaviour
         }
         finally
         {
-
+            texto.text = www.text;
         }
         yield break;
     }
