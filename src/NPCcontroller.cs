@@ -258,11 +258,11 @@ public class NPCcontroller : MonoBehaviour
                     GameState.Instance.MobileInput.SetActive(false);
                     Player.GetComponent<CharacterControllerUser>().enabled = false;
                     this.GetComponent<Animator>().SetTrigger("Hi");
+                    GameState.Instance.PanelConversation.SetActive(true);
                     GetPanelText();
 
                     Player.GetComponent<Animator>().SetTrigger("Hi");
                     isConversation = true;
-                    GameState.Instance.PanelConversation.SetActive(true);
                     SetCameraPosition(CameraPosition.transform.position, CameraPosition.transform.rotation);
 
 

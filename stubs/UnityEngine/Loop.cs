@@ -315,6 +315,7 @@ namespace UnityEngine
                         f.SetValue(c, copy);
                     }
                     else if (v is IDictionary) f.SetValue(c, Activator.CreateInstance(f.FieldType, v));
+                    else if (v is Events.UnityEventBase) f.SetValue(c, Activator.CreateInstance(f.FieldType));
                 }
         }
 

@@ -110,6 +110,7 @@ namespace UnityEngine
             var boxes = live.Select(c => { c.Box(out var min, out var max); return (min, max); }).ToList();
             var now = new HashSet<(Collider, Collider)>();
             var events = new List<(Collider, Collider, string)>();
+            var exits = new List<(Collider, Collider, string)>();
             for (int i = 0; i < live.Count; i++)
                 for (int j = i + 1; j < live.Count; j++)
                 {
@@ -127,10 +128,10 @@ namespace UnityEngine
                     else if (!was) events.Add((a, b, "OnCollisionEnter"));
                 }
             foreach (var key in touching.Where(k => !now.Contains(k) && Live(k.Item1) && Live(k.Item2)))
-                events.Add((key.Item1, key.Item2, key.Item1.isTrigger || key.Item2.isTrigger ? "OnTriggerExit" : "OnCollisionExit"));
+                exits.Add((key.Item1, key.Item2, key.Item1.isTrigger || key.Item2.isTrigger ? "OnTriggerExit" : "OnCollisionExit"));
             touching = now;
 
-            foreach (var (a, b, message) in events)
+            foreach (var (a, b, message) in exits.Concat(events))
             {
                 if (message.StartsWith("OnTrigger"))
                 {

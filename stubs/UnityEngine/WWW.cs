@@ -14,6 +14,7 @@ namespace UnityEngine
         byte[] data = new byte[0];
         string failure;
         volatile bool done;
+        readonly Task task;
 
         public string url { get; private set; }
 
@@ -21,7 +22,7 @@ namespace UnityEngine
         {
             this.url = url;
             if (client == null) client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
-            Task.Run(async () =>
+            task = Task.Run(async () =>
             {
                 try
                 {
@@ -36,7 +37,9 @@ namespace UnityEngine
             });
         }
 
-        public override bool keepWaiting { get { return !done; } }
+        // A coroutine waiting on it resumes in the next frame that finds the download done; the frame
+        // waits for it, so the host's frames stay in step with the download.
+        public override bool keepWaiting { get { task.Wait(TimeSpan.FromSeconds(30)); return !done; } }
         public bool isDone { get { return done; } }
         public string error { get { return done ? failure : null; } }
         public byte[] bytes { get { return done && failure == null ? data : new byte[0]; } }
