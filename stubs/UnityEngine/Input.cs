@@ -19,7 +19,7 @@ namespace UnityEngine
         static bool Live { get { return resetFrame != Time.frameCount; } }
         internal static void Press(KeyCode key) { keyFrames[key] = Time.frameCount + 1; }
         internal static void PressButton(string name) { buttonFrames[name] = Time.frameCount + 1; }
-        internal static void Reset() { axes.Clear(); keyFrames.Clear(); buttonFrames.Clear(); resetFrame = -1; Physics.Reset(); }
+        internal static void Reset() { axes.Clear(); keyFrames.Clear(); buttonFrames.Clear(); resetFrame = -1; }
 
         public static bool GetKeyDown(KeyCode key) { return Live && keyFrames.TryGetValue(key, out var f) && f == Time.frameCount; }
         public static bool GetKey(KeyCode key) { return GetKeyDown(key); }

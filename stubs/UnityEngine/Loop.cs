@@ -46,6 +46,7 @@ namespace UnityEngine
             defer = 0; inFrame = false; pendingLoad = null; QuitRequested = false; ActiveScene = "";
             Time.Reset();
             Input.Reset();
+            Physics.Reset();
             PlayerPrefs.Open(prefsPath);
         }
 
