@@ -741,6 +741,7 @@ public class MenuGame : MonoBehaviour
         if (UI_MODE_TYPE_TELEVISION == type)
         {
             //Force controller
+            PlayerPrefs.SetInt("Controller", 1);
             ToggleController(SetupToggleButton(GetGameObjectPath(toogles[2]), "Controller", true));
             tvText.SetActive(true);
         }

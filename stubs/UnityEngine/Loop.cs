@@ -47,6 +47,8 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             Physics.Reset();
+            RenderSettings.skybox = null;
+            RenderSettings.fogColor = Color.gray;
             PlayerPrefs.Open(prefsPath);
         }
 
