@@ -109,7 +109,7 @@ public static class Game
                 Host.Frame();
                 break;
             case "wait" when Number(arg, out float secs):
-                Host.RunFrames(Math.Max(1, (int)Math.Ceiling(secs * 60 - 0.001)));
+                Host.RunSeconds(Math.Max(secs, 1f / 60));
                 break;
             case "look":
                 Host.Frame();

@@ -83,16 +83,18 @@ namespace UnityEngine
         {
             inFrame = true;
             Time.Advance();
-            foreach (var b in Behaviours())
+            // One list serves the frame: a behaviour added later in it starts next frame.
+            var live = Behaviours();
+            foreach (var b in live)
                 if (!b.started && b.awoken && b.isActiveAndEnabled && !b.destroyed) { b.started = true; Call(b, "Start"); }
             if (Time.timeScale > 0)
             {
-                Pass("FixedUpdate");
+                Pass(live, "FixedUpdate");
                 Physics.Step();
             }
-            Pass("Update");
+            Pass(live, "Update");
             RunCoroutines();
-            Pass("LateUpdate");
+            Pass(live, "LateUpdate");
             foreach (var load in loads.ToList())
             {
                 if (load.Value.progress < 0.9f) { load.Value.progress = Math.Min(0.9f, load.Value.progress + 0.3f); continue; }
@@ -141,9 +143,9 @@ namespace UnityEngine
 
         static List<Behaviour> Behaviours() { return components.OfType<Behaviour>().ToList(); }
 
-        static void Pass(string message)
+        static void Pass(List<Behaviour> live, string message)
         {
-            foreach (var b in Behaviours())
+            foreach (var b in live)
                 if (b.started && !b.destroyed && b.isActiveAndEnabled) Call(b, message);
         }
 

@@ -108,6 +108,8 @@ namespace UnityEngine
 
             var live = Host.components.OfType<Collider>().Where(Live).ToList();
             var boxes = live.Select(c => { c.Box(out var min, out var max); return (min, max); }).ToList();
+            var bodies = live.Select(Body).ToList();
+            var moving = live.Select(Moving).ToList();
             var now = new HashSet<(Collider, Collider)>();
             var events = new List<(Collider, Collider, string)>();
             var exits = new List<(Collider, Collider, string)>();
@@ -120,7 +122,7 @@ namespace UnityEngine
                     var (bmin, bmax) = boxes[j];
                     if (amax.x < bmin.x || bmax.x < amin.x || amax.y < bmin.y || bmax.y < amin.y || amax.z < bmin.z || bmax.z < amin.z) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
-                    if (trigger ? !(Body(a) || Body(b)) : !(Moving(a) || Moving(b))) continue;
+                    if (trigger ? !(bodies[i] || bodies[j]) : !(moving[i] || moving[j])) continue;
                     var key = (a, b);
                     now.Add(key);
                     bool was = touching.Contains(key);
