@@ -26,8 +26,6 @@ public class Equipmentizer : MonoBehaviour
       if (!boneMap.TryGetValue(bone.name, out newBones[i]))
       {
         Debug.Log("Unable to map bone \"" + bone.name + "\" to target skeleton.");
-        // Stops at the first unmatched name, leaving that slot and all later ones null.
-        break;
       }
     }
     referer.bones = newBones;

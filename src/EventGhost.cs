@@ -130,8 +130,8 @@ public class EventGhost : MonoBehaviour
                     eventCollider[0].playerIsOnEvent = false;
                     Destroy(eventCollider[0]);
                     // Branches on the saved step so a reload mid-chapter reopens the right
-                    // trigger. 0 begins step 1; 2 re-enables EventTwo; 3 re-shows the current note
-                    // and item if fewer than 3 are collected. 1 changes nothing here.
+                    // trigger. 0 begins step 1; 1 re-enables EventTwo; 2 re-enables EventThree; 3
+                    // re-shows the current note and item if fewer than 3 are collected.
                     if (currentevent == 0)
                     {
                         Debug.Log("1");
@@ -140,10 +140,14 @@ public class EventGhost : MonoBehaviour
                         PlayerPrefs.SetInt("GhostCurrentEvent", currentevent);
                         EventTwo.SetActive(true);
                     }
+                    else if (currentevent == 1)
+                    {
+                        EventTwo.SetActive(true);
+                    }
                     else if (currentevent == 2)
                     {
                         Debug.Log("2");
-                        EventTwo.SetActive(true);
+                        EventThree.SetActive(true);
                     }
                     else if (currentevent == 3)
                     {
@@ -224,6 +228,7 @@ public class EventGhost : MonoBehaviour
                             panelLateralNotas.SetActive(false);
                             PanelNotaS.SetActive(true);
                             GhostItems[currentnote].SetActive(true);
+                            isOnNote = true;
  
                             // Collider and flag are cleared so the same note cannot reopen on the
                             // next press.
@@ -281,8 +286,12 @@ public class EventGhost : MonoBehaviour
     {
         
         System.GC.Collect();
-        // currentnote still points at the note just read, because only TakeItem advances it.
-        GhostNotes[currentnote].SetActive(false);
+        // Only a note read where it lies is hidden; one reopened from the side list is not.
+        if (isOnNote)
+        {
+            GhostNotes[currentnote].SetActive(false);
+            isOnNote = false;
+        }
         PanelNotaS.SetActive(false);
         panelLateralNotas.SetActive(true);
         GameState.gameInstance.Create2DSound(NoteClipOpen, 90, 110, 1.0f);

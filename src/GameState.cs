@@ -142,7 +142,6 @@ public class GameState : MonoBehaviour
         // Play begins at start and the scheduled end stops it after finish - start seconds.
         // Example: start 2, finish 5 plays 3 s.
         sound_source.SetScheduledEndTime(AudioSettings.dspTime + (finish - start));
-        sound_source.Play();
         Destroy(sound, clip.length + 0.1f);
     }
 

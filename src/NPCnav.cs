@@ -32,6 +32,8 @@ public class NPCnav : MonoBehaviour
             // The destination is refreshed every frame so a moving target, such as the player, is
             // tracked.
             agent.SetDestination(target.position);
+            // The older townsperson has no NPCcontroller: the agent alone moves him.
+            if (Character == null) return;
 
             // Within stopping distance, or while canWalk is false, a zero velocity is sent so the
             // character stands.

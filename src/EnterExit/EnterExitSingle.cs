@@ -60,7 +60,7 @@ namespace EnterExit
 
 		void Exiting()
 		{
-			// Escape also exits, but it skips restoring the on-foot GUI and camera.
+			// F, the exit button or Escape gets out and restores the on-foot GUI and camera.
 			if (isinvehicle && (Input.GetKeyDown(KeyCode.F) || salirmovil || Input.GetKeyDown(KeyCode.Escape)))
 			{
 				salirmovil = false;
@@ -73,21 +73,18 @@ namespace EnterExit
 				Script.enabled = false;
 				AutoScript.enabled = false;
 				AutoScriptSound.enabled = false;
-				if (!Input.GetKeyDown(KeyCode.Escape))
+				if (menu.thidpersongame)
 				{
-					if (menu.thidpersongame)
-					{
-						CrossPlatformInputManager.UnRegisterVirtualAxis("Mouse X");
-						CrossPlatformInputManager.UnRegisterVirtualAxis("Mouse Y");
-						CamaraThirdPerson.SetActive(true);
-						GUIPrincipalThirdPerson.SetActive(true);
-						Human.GetComponent<CharacterControllerUser>().enabled = true;
-					}
-					else
-					{
-						GUIPrincipal.gameObject.SetActive(true);
-						UIMobilPrincipal.gameObject.SetActive(true);
-					}
+					CrossPlatformInputManager.UnRegisterVirtualAxis("Mouse X");
+					CrossPlatformInputManager.UnRegisterVirtualAxis("Mouse Y");
+					CamaraThirdPerson.SetActive(true);
+					GUIPrincipalThirdPerson.SetActive(true);
+					Human.GetComponent<CharacterControllerUser>().enabled = true;
+				}
+				else
+				{
+					GUIPrincipal.gameObject.SetActive(true);
+					UIMobilPrincipal.gameObject.SetActive(true);
 				}
 				
 				Human.SetActive(true);

@@ -28,15 +28,17 @@ public class CarTests : GameTest
     }
 
     [Fact]
-    public void TheEnteringFDoesNotExitAndEscapeExitsWithoutTheOnFootCamera()
+    public void TheEnteringFDoesNotExitAndEscapeGetsOutAsFDoes()
     {
         Play();
         Teleport("Car");
         Do("key F", "wait 0.3", "key F", "key L", "wait 0.3");
         Assert.True(Driving && !Shown("Car/Lights"));
-        Do("key Escape");
+        Do("key Escape", "click MenuGame/Pause/Buttons/Resume");
         Assert.True(Player.activeSelf && !Shown("CarUI") && !Shown("Car/CamaraAuto"));
-        Assert.False(Shown("GameState/MainCameraGame"));
-        Assert.False(Player.GetComponent<CharacterControllerUser>().enabled);
+        Assert.True(Shown("GameState/MainCameraGame") && Player.GetComponent<CharacterControllerUser>().enabled);
+        var before = Player.transform.position;
+        Do("axis Vertical 1", "wait 0.5", "axis Vertical 0");
+        Assert.True(Vector3.Distance(before, Player.transform.position) > 1);
     }
 }

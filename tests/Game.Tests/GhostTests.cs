@@ -70,6 +70,8 @@ public class GhostTests : GameTest
         Teleport("Ghost 3");
         Assert.Equal(new[] { "Next", "Next1", "Next2" }, GhostTriggers);
         ReadAndTake(1);
+        Do("click GhostCanvas/SideNotes/Note1", "click GhostCanvas/PanelNotaS/Close");
+        Assert.True(Find("GhostEvent/Note2").activeSelf);
         Restart();
         Play();
         Assert.Equal(Find("GhostEvent/ItemPosition1").transform.position, Find("GhostEvent/Item1").transform.position);
@@ -78,5 +80,23 @@ public class GhostTests : GameTest
         Assert.True(Find("GhostCanvas/SideNotes/Note2").activeSelf);
         ReadAndTake(2);
         Assert.Equal(2, PlayerPrefs.GetInt("GhostEvent1"));
+    }
+
+    [Fact]
+    public void ARestartAtTheFirstOrSecondStepGoesOnFromThatStep()
+    {
+        Play();
+        Begin();
+        Restart();
+        Play();
+        Begin();
+        Teleport("Ghost 2");
+        Assert.Equal(new[] { "Next", "Next1" }, GhostTriggers);
+        Restart();
+        Play();
+        Begin();
+        Teleport("Ghost 3");
+        Assert.Equal(new[] { "Next", "Next2" }, GhostTriggers);
+        Assert.True(Find("GhostEvent/Note1").activeSelf);
     }
 }

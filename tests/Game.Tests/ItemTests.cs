@@ -18,7 +18,7 @@ public class ItemTests : GameTest
         Assert.True(Held("Lantern") && Anim.GetBool("Lamp"));
         Assert.True(Find("Player/Girls/Girl1/Hand/Lantern/LinternaGlass/Light").activeSelf);
         Assert.True(Find<Light>("Player/Girls/Girl1/Hand/Lantern/LinternaGlass").enabled);
-        Assert.Contains("sound: lantern", Host.Log);
+        Assert.Single(Host.Log, "sound: lantern");
         Do("key E", "key F");
         Assert.False(Held("Lantern") || Anim.GetBool("Lamp") || Find("Lantern/LinternaGlass/Light").activeSelf);
         Teleport("Umbrella");

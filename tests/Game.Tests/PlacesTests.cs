@@ -128,4 +128,17 @@ public class PlacesTests : GameTest
         var cap = Find<SkinnedMeshRenderer>("Mannequin/Cap").bones;
         Assert.Equal(new[] { "Mannequin/Body/Skeleton/Hips/Spine/Head" }, Array.ConvertAll(cap, b => Host.PathOf(b.gameObject)));
     }
+
+    [Fact]
+    public void ABoneTheSkeletonLacksIsLeftEmptyAndTheBonesAfterItAreStillBound()
+    {
+        ToTown();
+        var vest = new GameObject("Vest");
+        var bones = vest.AddComponent<SkinnedMeshRenderer>();
+        bones.bones = new[] { new GameObject("Tail").transform, new GameObject("Head").transform };
+        vest.AddComponent<Equipmentizer>().target = Find("Mannequin/Body");
+        Do("wait 0.1");
+        Assert.Null(bones.bones[0]);
+        Assert.Equal("Mannequin/Body/Skeleton/Hips/Spine/Head", Host.PathOf(bones.bones[1].gameObject));
+    }
 }

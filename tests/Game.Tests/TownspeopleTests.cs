@@ -127,6 +127,14 @@ public class TownspeopleTests : TalkTest
         Press("Panel_Buttons/Button Bye");
         Assert.False(Open);
         Assert.Equal(before, camera.position);
+        Do("key F");
+        Press("Panel_Buttons/Button Follow");
+        Press("Panel_Buttons/Button Bye");
+        Stand(Player.transform.position + new Vector3(5, 0, 0));
+        var from = Find("NPC/Old").transform.position;
+        Do("wait 1");
+        Assert.Empty(Host.Errors);
+        Assert.True(Vector3.Distance(from, Player.transform.position) - Vector3.Distance(Find("NPC/Old").transform.position, Player.transform.position) > 0.1f);
         SwingAt("NPC/Old");
         Assert.True(Find<RagdollHelper>("NPC/Old").ragdolled);
         Assert.False(Find<NPCInteraction>("NPC/Old/TalkZone").isLive);
