@@ -80,6 +80,15 @@ public class MenuGame : MonoBehaviour
 		//Controller
 		ToggleController(SetupToggleButton(GetGameObjectPath(toogles[2]), "Controller", false));
 
+		//Trees
+		ToggleTree(SetupToggleButton(GetGameObjectPath(toogles[3]), "showTree", true));
+
+		//NPC: shown when the game starts
+		SetupToggleButton(GetGameObjectPath(toogles[4]), "showNPC", true);
+
+		//Hair
+		ToggleHair(SetupToggleButton(GetGameObjectPath(toogles[6]), "hairphy", true));
+
 		//Resolution
         ChangeResolution(PlayerPrefs.GetInt("Resolution"));
 
@@ -177,7 +186,7 @@ public class MenuGame : MonoBehaviour
 		freeLookCam.enabled = true;
 		DisablAxis();
 		Controllers.SetActive(true);
-        NPC.SetActive(true);
+        NPC.SetActive(PlayerPrefs.GetInt("showNPC", 1) == 1);
 
         thidpersongame = true;
     }
@@ -360,6 +369,10 @@ public class MenuGame : MonoBehaviour
 	public void ToggleHair(bool active)
 	{
 		PlayerPrefs.SetInt("hairphy", active ? 1 : 0);
+		foreach (var hair in HairPhisic)
+		{
+			hair.enabled = active;
+		}
 	}
 
     //activar desacatar NPC

@@ -135,6 +135,7 @@ public static partial class Scenes
         var boys = Go("Boys", pl, active: false);
         for (int i = 1; i <= 8; i++) Player(girls, "Girl" + i, true, i == 1, gs, rigCamera);
         for (int i = 1; i <= 2; i++) Player(boys, "Boy" + i, false, i == 1, gs, rigCamera);
+        mg.HairPhisic = pl.GetComponentsInChildren<DynamicBone>(true);
         var camSel = Go("CameraSelector", pl, 0, 1.5f, 3, tag: "MainCamera");
         camSel.transform.rotation = Quaternion.Euler(0, 180, 0);
         Cam(camSel);
@@ -432,7 +433,7 @@ public static partial class Scenes
         foreach (var bone in Spine3.Split('/')) t = Go(bone, t);
         Items(Go("WingsMochilas", t), "Wings", 4);
         var head = Go("Head", Go("Neck", t));
-        Items(Go("HairsCollection", head), "Hair", 6);
+        Items(Go("HairsCollection", head), "Hair", 6).ForEach(h => h.AddComponent<DynamicBone>());
         Items(Go("HatsCollection", head), "Hat", 3);
     }
 

@@ -99,6 +99,23 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void TreesTownspeopleAndHairTurnedOffStayOffInTheTownAfterARestart()
+    {
+        Do("toggle Canvas/Panel1/Trees off", "toggle Canvas/Panel1/NPC off");
+        Play();
+        Assert.False(Shown("Trees") || Shown("NPC"));
+        Do("key Escape", "click MenuGame/Pause/Buttons/Options", "toggle MenuGame/Options/Hair off");
+        var hair = Find("Player").GetComponentsInChildren<DynamicBone>(true);
+        Assert.NotEmpty(hair);
+        Assert.All(hair, h => Assert.False(h.enabled));
+        Restart();
+        Play();
+        Assert.False(Shown("Trees") || Shown("NPC"));
+        Assert.False(Find<Toggle>("MenuGame/Options/Trees").isOn || Find<Toggle>("MenuGame/Options/NPC").isOn || Find<Toggle>("MenuGame/Options/Hair").isOn);
+        Assert.All(Find("Player").GetComponentsInChildren<DynamicBone>(true), h => Assert.False(h.enabled));
+    }
+
+    [Fact]
     public void ExtrasMenuPlaysRunsTheCarMinigameAndGoesBackToTheTown()
     {
         ToTown();
