@@ -1,5 +1,6 @@
 // "Extra": the extras menu, free play, the car minigame and the stair dismount.
 using UnityEngine;
+using UnityStandardAssets.Vehicles.Car;
 
 public static partial class Scenes
 {
@@ -37,15 +38,16 @@ public static partial class Scenes
         mx.Controles = Go("Controles", active: false);
         Img(mx.Controles, "Joystick");
 
-        // The car minigame: the car drives across the finish line into a wall.
+        // The car minigame: the player drives the car across the finish line into a wall.
         mx.MiniGameCarOb = Go("MiniGameCar", null, 0, 0, 100, false);
         Cam(Go("CarCamera", mx.MiniGameCarOb, 0, 5, -8, tag: "MainCamera"));
         Btn(mx.MiniGameCarOb, "Back", "ui_back", mx.Back_tomenu);
         var car = Go("Auto", mx.MiniGameCarOb, tag: "Auto");
         Box(car, V(2, 1.5f, 4), false, 0.75f);
-        var rb = car.AddComponent<Rigidbody>();
-        rb.useGravity = false;
-        rb.velocity = V(0, 0, 10);
+        car.AddComponent<Rigidbody>().useGravity = false;
+        car.AddComponent<CarUserControl>();
+        car.AddComponent<CarController>();
+        car.AddComponent<CarAudio>();
         Box(Go("FinishLine", mx.MiniGameCarOb, 0, 0, 15), V(10, 2, 1)).gameObject.AddComponent<FinishLine>();
         Box(Go("Wall", mx.MiniGameCarOb, 0, 0, 30), V(10, 3, 1), false).gameObject.AddComponent<ColissionAuto>();
 

@@ -1,5 +1,5 @@
 // The ghost chapter of the town: three triggers in a row behind the door, then three notes, each
-// with the item it tells of at the same spot, and a shelf where the items go.
+// telling of an item that lies a few steps away, and a shelf where the items go.
 using System;
 using UnityEngine;
 
@@ -36,9 +36,9 @@ public static partial class Scenes
         place("Ghost 2", 20, 10);
         place("Ghost 3", 20, 14);
 
-        GameObject Pickup(string name, float z)
+        GameObject Pickup(string name, float x, float z)
         {
-            var g = Go(name, gh, 16, 0, z, false);
+            var g = Go(name, gh, x, 0, z, false);
             Capsule(g, 0.8f, 2, true).center = V(0, 1, 0);
             g.AddComponent<EventCollider>();
             return g;
@@ -49,10 +49,11 @@ public static partial class Scenes
         eg.LightsCollection = new GameObject[2];
         for (int i = 0; i < 3; i++)
         {
-            eg.GhostNotes[i] = Pickup("Note" + (i + 1), 10 + 4 * i);
-            eg.GhostItems[i] = Pickup("Item" + (i + 1), 10 + 4 * i);
+            eg.GhostNotes[i] = Pickup("Note" + (i + 1), 16, 10 + 4 * i);
+            eg.GhostItems[i] = Pickup("Item" + (i + 1), 12, 10 + 4 * i);
             eg.ItemsPositons[i] = Go("ItemPosition" + (i + 1), gh, 24, 1, 10 + i);
             place("Note " + (i + 1), 16, 10 + 4 * i);
+            place("Item " + (i + 1), 12, 10 + 4 * i);
         }
         for (int i = 0; i < 2; i++)
         {

@@ -310,19 +310,26 @@ public static partial class Scenes
         li.textoADecir = "The old clock tower, built when the town was founded.";
         Place("Viewpoint", 160, 0);
 
-        var kiosk = Go("Kiosk", null, 180, 0, 0);
-        Box(kiosk, V(3, 2, 3));
-        var nl = kiosk.AddComponent<NoticisLoad>();
+        // Two kiosks on one hub: one shows the news and picture, the other is set to the changelog.
         var hub = Go("Hub UI");
-        nl.btnNoticas = Btn(hub, "Button News", "ui_news", nl.botonNoticia, active: false).gameObject;
-        nl.texto = Label(hub, "Text");
-        var hn = Go("News", hub, active: false);
-        nl.sprite1 = Img(hn, "Image");
-        Btn(hn, "Exit", "ui_back", nl.CloseNews);
-        Btn(Go("Changelog", hub, active: false), "Exit", "ui_back", nl.CloseNews);
-        nl.menuPartida = hud;
-        nl.ControlesMovil = gs.MobileInput;
-        Place("Kiosk", 180, 0);
+        NoticisLoad Kiosk(string name, string place, float x, bool news, string panel, string key, string text)
+        {
+            var k = Go(name, null, x, 0, 0);
+            Box(k, V(3, 2, 3));
+            var n = k.AddComponent<NoticisLoad>();
+            n.news = news;
+            n.btnNoticas = Btn(hub, "Button " + panel, key, n.botonNoticia, text, false).gameObject;
+            var shown = Go(panel, hub, active: false);
+            n.texto = Label(news ? hub : shown, "Text");
+            Btn(shown, "Exit", "ui_back", n.CloseNews);
+            n.menuPartida = hud;
+            n.ControlesMovil = gs.MobileInput;
+            Place(place, x, 0);
+            return n;
+        }
+        var nl = Kiosk("Kiosk", "Kiosk", 180, true, "News", "ui_news", null);
+        nl.sprite1 = Img(hub.transform.Find("News").gameObject, "Image");
+        Kiosk("ChangelogKiosk", "Changelog", 190, false, "Changelog", null, "Changelog");
 
         var field = Go("Football", null, 200, 0, 0);
         Box(field, V(4, 2, 4));

@@ -15,10 +15,12 @@ public class ExtraTests : GameTest
     }
 
     [Fact]
-    public void TheMinigameCarCrossesTheFinishLineAndIsRemovedWhenItCrashes()
+    public void TheMinigameCarIsDrivenOverTheFinishLineAndIsRemovedWhenItCrashes()
     {
         ToExtra();
-        Do("click MenuExtras/Menu/MiniGame", "click MenuExtras/MiniGame/Start", "wait 2");
+        Do("click MenuExtras/Menu/MiniGame", "click MenuExtras/MiniGame/Start", "wait 1");
+        Assert.False(Find<FinishLine>("MiniGameCar/FinishLine").isFinish);
+        Do("axis Vertical 1", "wait 2");
         Assert.True(Find<FinishLine>("MiniGameCar/FinishLine").isFinish);
         Assert.Contains("Finish", Host.Log);
         Assert.NotNull(Find("MiniGameCar/Auto"));

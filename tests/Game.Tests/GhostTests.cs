@@ -12,13 +12,15 @@ public class GhostTests : GameTest
     /// <summary>Into the first trigger and through the cutscene.</summary>
     static void Begin() { Teleport("Ghost"); Do("wait 16.1"); }
 
-    /// <summary>Reads note n where it lies, closes it and takes the item found there.</summary>
+    /// <summary>Reads note n where it lies, closes it and takes the item it tells of.</summary>
     static void ReadAndTake(int n)
     {
         Teleport("Note " + n);
         Do("key F");
         Assert.Equal(LanguageManager.GetText("ghost_event" + n), Find<Text>("GhostCanvas/PanelNotaS/Note").text);
-        Do("click GhostCanvas/PanelNotaS/Close", "key F");
+        Do("click GhostCanvas/PanelNotaS/Close");
+        Teleport("Item " + n);
+        Do("key F");
         Assert.Equal(Find("GhostEvent/ItemPosition" + n).transform.position, Find("GhostEvent/Item" + n).transform.position);
     }
 

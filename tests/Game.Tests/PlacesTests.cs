@@ -85,11 +85,13 @@ public class PlacesTests : GameTest
         Do("click Hub UI/News/Exit");
         Assert.False(Find("Hub UI/News").activeSelf);
         Assert.True(Player.activeSelf);
-        Find<Text>("Hub UI/Text").text = "";
-        Find<NoticisLoad>("Kiosk").news = false;
-        Do("click Hub UI/Button News", "wait 0.1");
-        Assert.True(Find("Hub UI/Changelog").activeSelf);
-        Assert.Equal(changelog, Find<Text>("Hub UI/Text").text);
+        Teleport("Changelog");
+        Do("click Hub UI/Button Changelog", "wait 0.1");
+        Assert.True(Find("Hub UI/Changelog").activeSelf && !Player.activeSelf);
+        Assert.Equal(changelog, Find<Text>("Hub UI/Changelog/Text").text);
+        Do("click Hub UI/Changelog/Exit");
+        Assert.False(Find("Hub UI/Changelog").activeSelf);
+        Assert.True(Player.activeSelf);
     }
 
     [Fact]

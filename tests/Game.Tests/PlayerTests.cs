@@ -15,14 +15,14 @@ public class PlayerTests : GameTest
         Do("click MenuGame/Main/Play", "axis Mouse X 5", "click MenuGame/Selection/Start", "wait 0.2");
         var c = Player.GetComponent<Character>();
         Assert.Equal(0, c.ControlRotation.eulerAngles.y, 2);
-        Find("GameState/MainCameraGame").transform.rotation = Quaternion.Euler(0, 90, 0);
-        Do("axis Vertical 1", "wait 1");
+        // At the default sensitivity of 6, one frame of Mouse X 15 turns the camera a quarter turn.
+        Do("axis Mouse X 15", "axis Mouse X 0", "axis Vertical 1", "wait 1");
         Assert.Equal(6, Player.GetComponent<Animator>().GetFloat("HorizontalSpeed"));
         Do("axis Vertical 0", "axis Mouse X 1", "axis Mouse Y 100", "wait 0.5");
         Assert.InRange(Player.transform.position.x, 3, 6);
         Assert.Equal(0, Player.transform.position.z, 2);
         Assert.Equal(90, Player.transform.eulerAngles.y, 0);
-        Assert.InRange(c.ControlRotation.eulerAngles.y, 20, 40);
+        Assert.InRange(c.ControlRotation.eulerAngles.y, 40, 55);
         Assert.Equal(315, c.ControlRotation.eulerAngles.x, 1);
     }
 
