@@ -17,7 +17,7 @@ public class CharacterControllerUser : MonoBehaviour
             Debug.LogWarning("No main camera.", gameObject);
         }
         Character = GetComponent<Character>();
-        CameraController = relativeCamera.GetComponentInParent<CameraController>();
+        if (relativeCamera != null) CameraController = relativeCamera.GetComponentInParent<CameraController>();
 
 	}
 

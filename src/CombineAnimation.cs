@@ -26,6 +26,6 @@ public class CombineAnimation : MonoBehaviour
 		if (targetRenderer == null) {
 			return;
 		}
-		targetRenderer.bones =nn.bones.Where(b=>targetRenderer.bones.Any(t=> t.name == b.name)).ToArray();
+		targetRenderer.bones =targetRenderer.bones.Select(t=> nn.bones.FirstOrDefault(b=> b.name == t.name) ?? t).ToArray();
 	}
 }

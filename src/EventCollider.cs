@@ -48,11 +48,10 @@ public class EventCollider : MonoBehaviour
     }
     public void OnTriggerExit(Collider other)
     {
-        // The tag is not checked here, so any collider leaving clears playerIsOnEvent.
-        if (mode == ModeTrigger.Exit || mode == ModeTrigger.EnterStayExit)
+        if (other.gameObject.tag == "Player" && (mode == ModeTrigger.Exit || mode == ModeTrigger.EnterStayExit))
         {
-            // playerEnter is cleared only if the flag was already false.
-            if (!playerIsOnEvent)
+            // The player who left is forgotten with the flag.
+            if (playerIsOnEvent)
             {
                 playerEnter = null;
             }

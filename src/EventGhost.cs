@@ -202,6 +202,7 @@ public class EventGhost : MonoBehaviour
                     EventThree.SetActive(false);
 
                     canvastexto.SetActive(true);
+                    GhostEnable = DisableGhost();
                     StartCoroutine(GhostEnable);
                     currentevent = 3;
                     eventCollider[2].playerIsOnEvent = false;

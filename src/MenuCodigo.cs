@@ -151,6 +151,7 @@ public class MenuCodigo : MonoBehaviour
         soruceAudioMenu.PlayOneShot(audioClipInicio);
         underwaterAudio.TransitionTo(0f);        
         Personaje.SetActive (false);
+        GhostCam.SetActive (false);
 		Tour.SetActive (false);
         TourTwo.SetActive(false);
         Controles.SetActive(false);
@@ -272,7 +273,8 @@ public class MenuCodigo : MonoBehaviour
     }
     public void ToggleEffects(bool active)
     {
-        ShutdownEffects(false);
+        PlayerPrefs.SetInt("showEffects", active == true ? 1 : 0);
+        ShutdownEffects(active);
     }
     bool SetupToggleButton(string toggle, string pref, bool defaultState)
 	{
@@ -440,7 +442,7 @@ public class MenuCodigo : MonoBehaviour
     {
        System.GC.Collect();
         Camara.GetComponent<Camera>().farClipPlane = 1000f;
-        NPC.SetActive(true);
+        NPC.SetActive(PlayerPrefs.GetInt("showNPC", 1) == 1);
         Menu.SetActive(true);
         panelNew[0].SetActive(false);
         panelNew[1].SetActive(false);
@@ -471,6 +473,7 @@ public class MenuCodigo : MonoBehaviour
         finally
         {
             sprite1.sprite = Sprite.Create(www.texture, new Rect(0f, 0f, www.texture.width, www.texture.height), new Vector2(0f, 0f));
+            www.Dispose();
         }
     }
     IEnumerator LoadChangelog()
@@ -483,6 +486,7 @@ public class MenuCodigo : MonoBehaviour
         finally
         {
             textoChangelogs.text = www.text; // set the text in the menuscene to display your text
+            www.Dispose();
         }
     }
 

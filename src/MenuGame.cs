@@ -616,6 +616,7 @@ public class MenuGame : MonoBehaviour
 		finally
 		{
 			sprite1.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0, 0));
+			www.Dispose();
 		}
 		yield break;
 	}
@@ -629,6 +630,7 @@ public class MenuGame : MonoBehaviour
 		finally
 		{
 			textoChangelogs.text = www.text;
+			www.Dispose();
 		}
 	yield break;
 	}

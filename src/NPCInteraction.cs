@@ -102,6 +102,23 @@ public class NPCInteraction : MonoBehaviour {
     }
 
     /// <summary>
+    /// Unwires what getPanelText wired, so the shared canvas calls no NPC whose conversation ended.
+    /// </summary>
+    public void CleanConversation() {
+        panelTexto.transform.Find("Panel_Buttons/Button Bye").gameObject.GetComponent<Button>().onClick.RemoveListener(Close_Converstation);
+        panelTexto.transform.Find("Panel_Buttons/Button Dances").gameObject.GetComponent<Button>().onClick.RemoveListener(Dance_Action);
+        panelTexto.transform.Find("Panel_Buttons/Button Follow").gameObject.GetComponent<Button>().onClick.RemoveListener(FollowMe);
+        panelTexto.transform.Find("Panel_Buttons/Button Talk").gameObject.GetComponent<Button>().onClick.RemoveListener(ConversationNPC);
+        panelTexto.transform.Find("P_Conversation/Button OK").gameObject.GetComponent<Button>().onClick.RemoveListener(CloseCurrentConversation);
+        if (hasEvent)
+        {
+            panelTexto.transform.Find("Panel_Buttons/Button Event").gameObject.GetComponent<Button>().onClick.RemoveListener(EventConversation);
+            panelTexto.transform.Find("Panel_ButtonsEvent/Button No").gameObject.GetComponent<Button>().onClick.RemoveListener(CloseCurrentConversationEvent);
+            panelTexto.transform.Find("Panel_ButtonsEvent/Button Yes").gameObject.GetComponent<Button>().onClick.RemoveListener(StartEvent);
+        }
+    }
+
+    /// <summary>
     /// An AI NPC stops walking as soon as the player enters. The canvas and player are claimed only
     /// when no conversation is already open, so two NPCs never take the same canvas.
     /// </summary>
@@ -149,6 +166,7 @@ public class NPCInteraction : MonoBehaviour {
 
                 camaraScript.InputMobileEnable(true);
                 camaraScript = null;
+                CleanConversation();
 
             }
         }
@@ -170,7 +188,7 @@ public class NPCInteraction : MonoBehaviour {
             npcPosb = NPC.transform.position;
             // At 60 fps the factor is 1/60 * 5, about 0.083, so each frame covers roughly 8% of
             // the remaining turn.
-            NPC.transform.rotation = Quaternion.Slerp(transform.rotation, rotation, Time.deltaTime * 5f);
+            NPC.transform.rotation = Quaternion.Slerp(NPC.transform.rotation, rotation, Time.deltaTime * 5f);
             if (Input.GetKeyDown(KeyCode.F) || CrossPlatformInputManager.GetButtonUp("Talk")) {
                 // This flag is shared by the whole player, so a second NPC cannot open a
                 // conversation while one is open.
@@ -178,6 +196,9 @@ public class NPCInteraction : MonoBehaviour {
 
                     Debug.Log(isConversation + "SE TOCA F");
                     if (!isConversation) {
+                        // Claimed here too, for a player who came in while another conversation was open.
+                        Player = PlayerGame;
+                        canvasConversation = camaraScript.getCanvas();
                         camaraScript.isinConversation = true;
                         camaraScript.InputMobileEnable(false);
                         // Player movement stays off until the conversation ends; each exit path
@@ -238,6 +259,7 @@ public class NPCInteraction : MonoBehaviour {
             camaraScript.InputMobileEnable(true);
             camaraScript.returnCamaraPosition();
             conversation.text = LanguageManager.GetText("npcg_saludo"+Random.Range(0,2));
+            CleanConversation();
         }
        
         
@@ -263,7 +285,7 @@ public class NPCInteraction : MonoBehaviour {
             camaraScript.InputMobileEnable(true);
             camaraScript.returnCamaraPosition();
             Player.GetComponent<CharacterControllerUser>().enabled = true;
-
+            CleanConversation();
         }
 
     }

@@ -422,6 +422,12 @@ public class NPCcontroller : MonoBehaviour
                 GameState.Instance.MobileInput.SetActive(true);
                 GameState.Instance.MainCameraGame.GetComponent<FreeLookCam>().enabled = true;
                 GameState.Instance.MainCameraGame.GetComponent<ProtectCameraFromWallClip>().enabled = true;
+                CleanConversation();
+                // The talk is closed as Bye closes it, so another townsperson can be talked to.
+                ReturnCamaraPosition();
+                GameState.Instance.PanelConversation.SetActive(false);
+                GameState.Instance.PanelPause.SetActive(true);
+                GameState.Instance.playerIsTalking = false;
             }
 
             if (isFollowPlayer == true && isLive == true)
@@ -545,7 +551,7 @@ public class NPCcontroller : MonoBehaviour
             Player.GetComponent<CharacterControllerUser>().enabled = true;
             InputCameraPlayer(true);
             conversation.text = LanguageManager.GetText("npcg_saludo" + UnityEngine.Random.Range(0, 2));
-           
+            CleanConversation();
            
         }
         GameState.Instance.Create2DSound(GameState.Instance.AudioClicMenu, 90, 110, 1f);

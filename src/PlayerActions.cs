@@ -146,6 +146,7 @@ public class PlayerActions : MonoBehaviour
                     isLamp = true;
                     animator.SetBool("Lamp", true);
                     templamp = Weapon.transform.Find("LinternaGlass/Light").gameObject;
+                    isLightOn = templamp.activeSelf;
                     Weapon.GetComponent<CapsuleCollider>().isTrigger = true;
                     Weapon.GetComponent<Rigidbody>().isKinematic = true;
                 }
@@ -209,14 +210,17 @@ public class PlayerActions : MonoBehaviour
         }
     }
     /// <summary>
-    /// Keeps the flags true while overlapping, even after leaving another trigger with the same tag
-    /// has cleared them.
+    /// Keeps the flags true, and the item remembered while empty-handed, while overlapping, even after
+    /// leaving another trigger with the same tag has cleared them.
     /// </summary>
     public void OnTriggerStay(Collider other)
     {
         if (other.gameObject.tag == "Weapon")
         {
-
+            if (!hasWeapon)
+            {
+                Weapon = other.transform.parent.gameObject;
+            }
             isNearWeapon = true;
         }
         if (other.gameObject.tag == "Door")

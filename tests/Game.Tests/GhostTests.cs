@@ -42,8 +42,12 @@ public class GhostTests : GameTest
         Assert.True(Player.activeSelf);
         Assert.False(Find("GhostEvent/CutSceneCamera").activeSelf);
         Teleport("Ghost 2");
+        Do("wait 5.1");
+        Assert.False(Find("GhostEvent/Ghost").activeSelf);
         Teleport("Ghost 3");
         Assert.Equal(new[] { "Next", "Next1", "Next2" }, GhostTriggers);
+        Do("wait 5.1");
+        Assert.False(Find("GhostEvent/Ghost").activeSelf);
         for (int n = 1; n <= 3; n++) ReadAndTake(n);
         Assert.False(Find("GhostCanvas").activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("GhostChapter"));

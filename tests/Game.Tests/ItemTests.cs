@@ -40,6 +40,19 @@ public class ItemTests : GameTest
     }
 
     [Fact]
+    public void AfterOneOfTwoItemsAroundThePlayerIsGoneFPicksUpTheOther()
+    {
+        Play();
+        Teleport("Stick");
+        Find("Knife").transform.position = Player.transform.position;
+        Do("wait 0.1");
+        Find("Stick").transform.position += new Vector3(-10, 0, 0);
+        Do("wait 0.1", "key F");
+        Assert.True(Held("Knife"));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
     public void NoDropNextToADoorOrATownspersonAndNoSecondSwingWithinASecond()
     {
         Play();

@@ -190,7 +190,10 @@ public class MenuTests : GameTest
             m.toogleTree = Ui<Toggle>("Trees", opt).gameObject;
             m.qualityLabel = Ui<Text>("Quality", opt, "ui_quality").gameObject;
             m.resolutionLabel = Ui<Text>("Resolution", opt, "ui_resolution").gameObject;
-            m.sliderGraficos = Ui<Slider>("QualitySlider", opt).gameObject;
+            var quality = Ui<Slider>("QualitySlider", opt);
+            quality.maxValue = 5;
+            quality.onValueChanged.AddListener(m.ChangeShadowQuality);
+            m.sliderGraficos = quality.gameObject;
             m.sliderResolution = Ui<Slider>("ResolutionSlider", opt).gameObject;
             m.btnVolver = Btn(opt, "Back", m.OpcionesSalir);
             m.normalAudio = new AudioMixerSnapshot { name = "Normal" };
@@ -229,8 +232,7 @@ public class MenuTests : GameTest
             Do("click Menu/" + click);
             Assert.True(Shown(shown) && Shown("MenuIngame") && !Shown("Camera"));
             Do("click MenuIngame/Menu");
-            // MenuAbrir does not turn the fly camera off (reported), so it is left out here.
-            Assert.True((shown == "GhostCam" || !Shown(shown)) && Shown("Menu/Main") && Shown("Camera"));
+            Assert.True(!Shown(shown) && Shown("Menu/Main") && Shown("Camera"));
             Assert.Same(m.btnPlay, selected.currentSelectedGameObject);
         }
         Assert.Contains("sound: start", Host.Log);
@@ -238,6 +240,8 @@ public class MenuTests : GameTest
         Do("click Menu/Main/Options");
         Assert.True(Shown("Options") && !Shown("Menu/Main"));
         Assert.Same(m.btnVolver, selected.currentSelectedGameObject);
+        Do("slide Options/QualitySlider 5");
+        Assert.True(Find<PostProcessingBehaviour>("Camera").enabled);
         Do("click Options/Back", "click Menu/Main/Ad", "click Menu/Main/NewsButton", "wait 0.1");
         Assert.Contains("ad: reward video shown", Host.Log);  // from the ad-service stand-in
         Assert.False(Shown("Ad2"));

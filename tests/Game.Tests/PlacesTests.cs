@@ -132,15 +132,20 @@ public class PlacesTests : GameTest
     }
 
     [Fact]
-    public void ABoneTheSkeletonLacksIsLeftEmptyAndTheBonesAfterItAreStillBound()
+    public void ClothingBonesKeepTheirSlotsWhenTheSkeletonLacksOneOrListsThemInAnotherOrder()
     {
         ToTown();
         var vest = new GameObject("Vest");
         var bones = vest.AddComponent<SkinnedMeshRenderer>();
         bones.bones = new[] { new GameObject("Tail").transform, new GameObject("Head").transform };
         vest.AddComponent<Equipmentizer>().target = Find("Mannequin/Body");
+        var hat = new GameObject("Hat");
+        var hatBones = hat.AddComponent<SkinnedMeshRenderer>();
+        hatBones.bones = new[] { new GameObject("Head").transform, new GameObject("Hips").transform };
+        hat.AddComponent<CombineAnimation>().SourceObject = Find("Mannequin/Body");
         Do("wait 0.1");
         Assert.Null(bones.bones[0]);
         Assert.Equal("Mannequin/Body/Skeleton/Hips/Spine/Head", Host.PathOf(bones.bones[1].gameObject));
+        Assert.Equal(new[] { "Mannequin/Body/Skeleton/Hips/Spine/Head", "Mannequin/Body/Skeleton/Hips" }, Array.ConvertAll(hatBones.bones, b => Host.PathOf(b.gameObject)));
     }
 }

@@ -128,6 +128,8 @@ public class TownspeopleTests : TalkTest
         Assert.False(Open);
         Assert.Equal(before, camera.position);
         Do("key F");
+        Press("Panel_Buttons/Button Dances");
+        Assert.Equal(1, Anim("NPC/Old").Triggers.Count(t => t == "Dances"));
         Press("Panel_Buttons/Button Follow");
         Press("Panel_Buttons/Button Bye");
         Stand(Player.transform.position + new Vector3(5, 0, 0));
@@ -140,6 +142,25 @@ public class TownspeopleTests : TalkTest
         Assert.False(Find<NPCInteraction>("NPC/Old/TalkZone").isLive);
         Assert.Equal(1, GameState.Instance.Kills);
         Assert.Contains("vibrate", Host.Log);
+    }
+
+    [Fact]
+    public void AGrandpaWhoCameDuringAnotherTalkTalksOnceItEnds()
+    {
+        Play();
+        var other = Object.Instantiate(Find("NPC/Old"));
+        other.transform.position = new Vector3(400, 0, 0);
+        Teleport("Old");
+        Do("key F");
+        other.transform.position = Player.transform.position;
+        Do("wait 0.1");
+        Find("NPC/Old").transform.position += new Vector3(20, 0, 0);
+        Do("wait 0.1");
+        Assert.False(Open);
+        Do("key F");
+        Assert.True(Open);
+        Assert.Equal("Grandpa", Find<Text>(Conv + "/P_name/Name").text);
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]
@@ -174,8 +195,14 @@ public class TownspeopleTests : TalkTest
         Teleport("Luis");
         Do("key F");
         Press("Panel_Buttons/Button Bye");
-        Teleport("Marta");
         Do("key F");
+        Press("Panel_Buttons/Button Follow");
+        // A talk left mid-way, through the places list.
+        Do("key F");
+        Teleport("Marta");
+        Assert.False(Open);
+        Do("key F");
+        Assert.Equal("Marta", Find<Text>(Conv + "/P_name/Name").text);
         Press("Panel_Buttons/Button Bye");
         Do("key F");
         int clicks = Count("sound: click");
