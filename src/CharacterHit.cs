@@ -30,8 +30,8 @@ public class CharacterHit : MonoBehaviour {
 			CharacterIA.enabled = false;
 			character.enabled = false;
 			helper.ragdolled = true;
-			GameState.gameInstance.Vibrate ();
-			GameState.gameInstance.SumKills ();
+			GameState.Instance.Vibrate ();
+			GameState.Instance.SumKills ();
 		}
 	}
 	

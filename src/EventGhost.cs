@@ -218,10 +218,10 @@ public class EventGhost : MonoBehaviour
                     if (GhostNotes[currentnote].GetComponent<EventCollider>().playerIsOnEvent){
                         // F on keyboard, or release of the "Talk" button for mobile input.
                         if (Input.GetKeyDown(KeyCode.F) || UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetButtonUp("Talk")){
-                            GameState.gameInstance.Create2DSound(NoteClipOpen, 90, 110, 1.0f);
+                            GameState.Instance.Create2DSound(NoteClipOpen, 90, 110, 1.0f);
                             PlayerGame.GetComponent<CharacterControllerUser>().enabled = false;
-                            GameState.gameInstance.MainCameraGame.GetComponent<UnityStandardAssets.Cameras.FreeLookCam>().enabled = false;
-                            GameState.gameInstance.MobileInput.SetActive(false);
+                            GameState.Instance.MainCameraGame.GetComponent<UnityStandardAssets.Cameras.FreeLookCam>().enabled = false;
+                            GameState.Instance.MobileInput.SetActive(false);
                             Ghost.SetActive(false);
 
                             panelnota.GetComponent<Text>().text = StoryText[currentnote];
@@ -245,7 +245,7 @@ public class EventGhost : MonoBehaviour
                             // PlayerGame is assigned only when the opening trigger fires.
                             if (PlayerGame != null)
                             {
-                                GameState.gameInstance.Create2DSound(PlayerGame.GetComponent<PlayerActions>().audiopickup, 90, 110, 1.0f);
+                                GameState.Instance.Create2DSound(PlayerGame.GetComponent<PlayerActions>().audiopickup, 90, 110, 1.0f);
                             }
 
                             GhostItems[currentnote].GetComponent<CapsuleCollider>().enabled = false;
@@ -295,10 +295,10 @@ public class EventGhost : MonoBehaviour
         }
         PanelNotaS.SetActive(false);
         panelLateralNotas.SetActive(true);
-        GameState.gameInstance.Create2DSound(NoteClipOpen, 90, 110, 1.0f);
+        GameState.Instance.Create2DSound(NoteClipOpen, 90, 110, 1.0f);
         PlayerGame.GetComponent<CharacterControllerUser>().enabled = true;
-        GameState.gameInstance.MainCameraGame.GetComponent<UnityStandardAssets.Cameras.FreeLookCam>().enabled = true;
-        GameState.gameInstance.MobileInput.SetActive(true);
+        GameState.Instance.MainCameraGame.GetComponent<UnityStandardAssets.Cameras.FreeLookCam>().enabled = true;
+        GameState.Instance.MobileInput.SetActive(true);
     }
 
     /// <summary>
@@ -306,10 +306,10 @@ public class EventGhost : MonoBehaviour
     /// </summary>
     public void OpenNote(int number){
 
-        GameState.gameInstance.Create2DSound(NoteClipOpen, 90, 110, 1.0f);
-        GameState.gameInstance.MainCameraGame.GetComponent<UnityStandardAssets.Cameras.FreeLookCam>().enabled = false;
+        GameState.Instance.Create2DSound(NoteClipOpen, 90, 110, 1.0f);
+        GameState.Instance.MainCameraGame.GetComponent<UnityStandardAssets.Cameras.FreeLookCam>().enabled = false;
         PlayerGame.GetComponent<CharacterControllerUser>().enabled = false;
-        GameState.gameInstance.MobileInput.SetActive(false);
+        GameState.Instance.MobileInput.SetActive(false);
         panelLateralNotas.SetActive(false);
         panelnota.GetComponent<Text>().text = StoryText[number];
         PanelNotaS.SetActive(true);

@@ -368,15 +368,15 @@ public class NPCcontroller : MonoBehaviour
             if (distancia < 2.3f)
             {
 
-                GameState.gameInstance.CreateSound(other.GetComponent<Weapon>().hitAudio, this.gameObject.transform.position, 90, 110, 1, 20);
+                GameState.Instance.CreateSound(other.GetComponent<Weapon>().hitAudio, this.gameObject.transform.position, 90, 110, 1, 20);
                 canWalk = false;
                 this.GetComponent<CharacterController>().enabled = false;
                 NPCnav.target = null;
                 NPCnav.enabled = false;
                 isLive = false;
                 helper.ragdolled = true;
-                GameState.gameInstance.Vibrate();
-                GameState.gameInstance.SumKills();
+                GameState.Instance.Vibrate();
+                GameState.Instance.SumKills();
             }
         }
     }
