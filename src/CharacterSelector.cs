@@ -11,7 +11,7 @@ public class CharacterSelector : MonoBehaviour
 	public GameObject bui;
 	public GameObject[] girls;
 	public GameObject[] boys;
-	private int sw;
+	private int currentGender;
 	public Color[] colors;
 	public int posgirl ;
 	public int posboy ;
@@ -100,7 +100,7 @@ public class CharacterSelector : MonoBehaviour
 	
 	public void SwitchCharacter()
 	{
-		if (sw == 0) 
+		if (currentGender == 0) 
 		{
 			SwitchButton.GetComponent<Image> ().color = colors [1];
 			SwitchButton.GetComponentInChildren<Text> ().text =LanguageManager.GetText("boy");
@@ -110,7 +110,7 @@ public class CharacterSelector : MonoBehaviour
 			bui.SetActive (true);
 			girls[posgirl].SetActive (false);
 			boys[posboy].SetActive (true);
-			sw = 1;
+			currentGender = 1;
 			peopleIcon.GetComponent<Image> ().sprite = people [1];
 		} else 
 		{
@@ -123,7 +123,7 @@ public class CharacterSelector : MonoBehaviour
 
 			boys[posboy].SetActive (false);
 			girls[posgirl].SetActive (true);
-			sw = 0;
+			currentGender = 0;
 			peopleIcon.GetComponent<Image> ().sprite = people [0];
 		}
 		GameState.Instance.Create2DSound (GameState.Instance.AudioClicMenu, 90f, 110f, 1f);
@@ -280,7 +280,7 @@ public class CharacterSelector : MonoBehaviour
 	
 	public void PlayGame()
 	{
-		if (sw == 0)
+		if (currentGender == 0)
 		{
 			girls [ posgirl].GetComponent<Character> ().enabled =	true;
 			girls [ posgirl].GetComponent<CharacterControllerUser> ().enabled =	true;
@@ -322,7 +322,7 @@ public class CharacterSelector : MonoBehaviour
 	
 	public void RestarSelection()
 	{
-		sw = 1;
+		currentGender = 1;
 		SwitchCharacter ();
 		boys[posboy].SetActive(false);
 		girls [ posgirl].SetActive (true);
@@ -337,7 +337,7 @@ public class CharacterSelector : MonoBehaviour
 	
 	public void EnableCharacter(bool action)
 	{
-		if (sw == 0)
+		if (currentGender == 0)
 		{
 			girls[posgirl].GetComponent<CharacterControllerUser> ().enabled = action;		
 		} else 
@@ -346,14 +346,14 @@ public class CharacterSelector : MonoBehaviour
 		}
 	}
 	
-	public void SetPositionCurrentCharacter(Transform transform)
+	public void SetPositionCurrentCharacter(Transform place)
 	{
 		
-		if (sw == 0) {
-			girls [posgirl].transform.position = transform.position;
+		if (currentGender == 0) {
+			girls [posgirl].transform.position = place.position;
 		} else 
 		{
-			boys [posboy].transform.position = transform.position;
+			boys [posboy].transform.position = place.position;
 		}
 	}
 	

@@ -17,15 +17,15 @@ public class CombineAnimation : MonoBehaviour
 		if (SourceObject == null) {
 			return;		
 		}
-		var nn = SourceObject.GetComponent<SkinnedMeshRenderer> ();
+		var sourceRenderer = SourceObject.GetComponent<SkinnedMeshRenderer> ();
 		var targetRenderer = GetComponent <SkinnedMeshRenderer> ();
 
-		if (nn == null) {
+		if (sourceRenderer == null) {
 			return;			
 		}
 		if (targetRenderer == null) {
 			return;
 		}
-		targetRenderer.bones =targetRenderer.bones.Select(t=> nn.bones.FirstOrDefault(b=> b.name == t.name) ?? t).ToArray();
+		targetRenderer.bones =targetRenderer.bones.Select(t=> sourceRenderer.bones.FirstOrDefault(b=> b.name == t.name) ?? t).ToArray();
 	}
 }

@@ -23,7 +23,7 @@ public class Configuration : MonoBehaviour
 	public Image loader;
 	private RectTransform objectRectTransform;
 	private AsyncOperation async;
-	private float tempval;
+	private float loaderWidth;
 	private bool isLoading = false;
 
 
@@ -156,8 +156,8 @@ public class Configuration : MonoBehaviour
 		{
 			try
 			{
-				tempval += async.progress * 10;
-				loader.rectTransform.sizeDelta = new Vector2(tempval, 120);			
+				loaderWidth += async.progress * 10;
+				loader.rectTransform.sizeDelta = new Vector2(loaderWidth, 120);			
 			}catch(System.NullReferenceException){
 				Debug.Log("Async not loaded!");
 			}
@@ -168,7 +168,7 @@ public class Configuration : MonoBehaviour
 	{
 		isLoading = true;
 		objectRectTransform = loader.GetComponent<RectTransform>();
-		tempval = objectRectTransform.rect.width;
+		loaderWidth = objectRectTransform.rect.width;
 		yield return new WaitForSeconds(0.1f);
 		async = SceneManager.LoadSceneAsync(NivelaCargar);
 		yield return async;

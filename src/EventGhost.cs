@@ -316,12 +316,12 @@ public class EventGhost : MonoBehaviour
     }
 
     /// <summary>
-    /// A disabled collider can be re-enabled later. DestroyObject removes it for good.
+    /// A disabled collider can be re-enabled later. destroyCollider removes it for good.
     /// </summary>
-    public void DisableCollider(GameObject gameObject, bool DestroyObject){
-        gameObject.GetComponent<CapsuleCollider>().enabled = false;
-        if(DestroyObject){
-            Destroy(gameObject.GetComponent<CapsuleCollider>());
+    public void DisableCollider(GameObject item, bool destroyCollider){
+        item.GetComponent<CapsuleCollider>().enabled = false;
+        if(destroyCollider){
+            Destroy(item.GetComponent<CapsuleCollider>());
         }
     }
 

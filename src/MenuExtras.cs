@@ -13,7 +13,7 @@ public class MenuExtras : MonoBehaviour {
     private RectTransform objectRectTransform;
     private AsyncOperation async;
     bool isLoading = false;
-    float tempval = 0;
+    float loaderWidth = 0;
 
     public GameObject MiniGameCarOb;
     public GameObject Personaje;
@@ -31,8 +31,8 @@ public class MenuExtras : MonoBehaviour {
         {
             try
             {
-                tempval += async.progress *10;
-                loader.rectTransform.sizeDelta = new Vector2(tempval, 120);
+                loaderWidth += async.progress *10;
+                loader.rectTransform.sizeDelta = new Vector2(loaderWidth, 120);
             }
             catch (System.NullReferenceException)
             {
@@ -56,7 +56,7 @@ public class MenuExtras : MonoBehaviour {
     {
         isLoading = true;
         objectRectTransform = loader.GetComponent<RectTransform>();
-        tempval = objectRectTransform.rect.width;
+        loaderWidth = objectRectTransform.rect.width;
         yield return new WaitForSeconds(0.1f);
         async = SceneManager.LoadSceneAsync(NivelaCargar);
         yield return async;

@@ -15,7 +15,7 @@ public class MenuGame : MonoBehaviour
     private RectTransform objectRectTransform;
     private AsyncOperation async;
     public Image loader;
-    private float tempval;
+    private float loaderWidth;
     public GameObject MainMenu;
     public GameObject LoadPanel;
     public GameObject CameraMenu;
@@ -134,8 +134,8 @@ public class MenuGame : MonoBehaviour
             try
             {
                 //setea el avance de las opraciones
-                tempval += (async.progress * 10);
-                loader.rectTransform.sizeDelta = new Vector2(tempval, 120);
+                loaderWidth += (async.progress * 10);
+                loader.rectTransform.sizeDelta = new Vector2(loaderWidth, 120);
 
             }
             catch (System.NullReferenceException)
@@ -342,8 +342,8 @@ public class MenuGame : MonoBehaviour
         objectRectTransform = loader.GetComponent<RectTransform>();
 
         //Obtenermos el ancho de la caja
-        tempval = objectRectTransform.rect.width;
-        Debug.Log(tempval);
+        loaderWidth = objectRectTransform.rect.width;
+        Debug.Log(loaderWidth);
 
         //Esperamos UN poco antes de cargar el objeto. Incluso si 0 es el tiempo de realidad no hay inconveniente
         yield return new WaitForSeconds(.1f);
@@ -500,19 +500,19 @@ public class MenuGame : MonoBehaviour
         labelSliders[1].GetComponent<TextoUI>().key = "ui_res" + (int)newResolution;
         labelSliders[1].GetComponent<TextoUI>().UpdateText();
     }
-    public void ChangeCameraDistance(float newResolution)
+    public void ChangeCameraDistance(float newDistance)
     {
-        PlayerPrefs.SetFloat("CameraDistance", newResolution);
-        var newtext=LanguageManager.GetText("ui_camaradistance")+ "  <b>" + newResolution + "</b>";
+        PlayerPrefs.SetFloat("CameraDistance", newDistance);
+        var newtext=LanguageManager.GetText("ui_camaradistance")+ "  <b>" + newDistance + "</b>";
         labelSliders[3].GetComponent<Text>().text = newtext;
-        MainCameraGame.GetComponent<Camera>().farClipPlane = newResolution;
+        MainCameraGame.GetComponent<Camera>().farClipPlane = newDistance;
     }
-    public void ChangeCameraSentive(float newResolution)
+    public void ChangeCameraSentive(float newSensitivity)
     {
-        PlayerPrefs.SetFloat("CameraSentive", newResolution);
-        var newtext = LanguageManager.GetText("ui_sensitive") + "  <b>" + newResolution + "</b>";
+        PlayerPrefs.SetFloat("CameraSentive", newSensitivity);
+        var newtext = LanguageManager.GetText("ui_sensitive") + "  <b>" + newSensitivity + "</b>";
         labelSliders[2].GetComponent<Text>().text = newtext;
-        freeLookCam.m_TurnSpeed = newResolution;
+        freeLookCam.m_TurnSpeed = newSensitivity;
     }
 
     //salir del juego

@@ -73,7 +73,7 @@ public class NPCcontroller : MonoBehaviour
 
     public Vector3 value;
     private float maxHorizontalSpeed = 1f;
-    private float te;
+    private float lastHorizontalSpeed;
 
     [Header("NPC Rotation")]
 
@@ -186,7 +186,7 @@ public class NPCcontroller : MonoBehaviour
             // Calculate the horizontal speed in relation to current speed, to understand which animation to play.
             // We calculate this before the value assignation below, so we can get an interpolation between speeds.
             var hSpeedValue = value.magnitude * maxHorizontalSpeed;
-            te = hSpeedValue;
+            lastHorizontalSpeed = hSpeedValue;
             Animator.SetFloat("HorizontalSpeed", hSpeedValue);
 
 

@@ -20,10 +20,10 @@ public class PlayerActions : MonoBehaviour
     public bool isUmbrella;
     public bool isDoorNear;
     public bool isNPCNear;
+    bool isLightOn;
     /// <summary>
     /// The lantern's light object, set on pickup and cleared on drop.
     /// </summary>
-    bool isLightOn;
     GameObject templamp;
     public AudioClip audiolantern;
     public AudioClip audiopickup;
