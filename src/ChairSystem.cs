@@ -54,15 +54,15 @@ public class ChairSystem : MonoBehaviour
 	
 						Player = chair.playerEnter;
 						
-						originalPos =   new Vector3(Player.transform.position.x, Player.transform.position.y,Player.transform.position.z);
+						originalPos =   Player.transform.position;
 						
 						Player.GetComponent<CharacterController> ().enabled = false;
 						Player.GetComponent<CharacterControllerUser> ().enabled = false;
-						Player.GetComponent<Character>().MoveVector= new Vector3 (0,0,0);
+						Player.GetComponent<Character>().MoveVector= Vector3.zero;
 						Player.GetComponent<Character> ().enabled =false;
 						
 						
-						newPos = new Vector3 (placesSIT.transform.position.x, placesSIT.transform.position.y, placesSIT.transform.position.z);
+						newPos = placesSIT.transform.position;
 						sitanim=true;
 						
 						
@@ -89,7 +89,7 @@ public class ChairSystem : MonoBehaviour
 					Player.GetComponent<Character> ().enabled =true;
 					Player.GetComponent<CharacterController> ().enabled = true;
 					Player.GetComponent<CharacterControllerUser> ().enabled = true;
-					Player.GetComponent<Character>().MoveVector= new Vector3 (0,0,0);
+					Player.GetComponent<Character>().MoveVector= Vector3.zero;
 					
 					isOccupied = false;
 				}
@@ -111,7 +111,7 @@ public class ChairSystem : MonoBehaviour
 		Player.GetComponent<Character> ().enabled =true;
 		Player.GetComponent<CharacterController> ().enabled = true;
 		Player.GetComponent<CharacterControllerUser> ().enabled = true;
-		Player.GetComponent<Character>().MoveVector= new Vector3 (0,0,0);
+		Player.GetComponent<Character>().MoveVector= Vector3.zero;
 		isgetup = false;
 	}
 

@@ -73,8 +73,6 @@ public class CharacterControllerUser : MonoBehaviour
        tiltAngle %= 360;
        tiltAngle = MathfExtensions.ClampAngle(tiltAngle, minTiltAngle, maxTiltAngle);
 
-       Quaternion relativeRotation = Quaternion.Euler(-tiltAngle, lookAngle, 0f);
-
-       return relativeRotation;
+       return Quaternion.Euler(-tiltAngle, lookAngle, 0f);
    }
 }

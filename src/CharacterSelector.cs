@@ -298,9 +298,9 @@ public class CharacterSelector : MonoBehaviour
 	
 	void SetInitialPosition()
 	{
-		posGirlOriginal 			= new Vector3 (girls[0].transform.position.x, girls[0].transform.position.y, girls[0].transform.position.z);
+		posGirlOriginal 			= girls[0].transform.position;
 		rotationGirlOriginal 		= girls[0].transform.rotation;
-		posBoyOriginal 				= new Vector3 (boys[0].transform.position.x,boys[0].transform.position.y,boys[0].transform.position.z);
+		posBoyOriginal 				= boys[0].transform.position;
 		rotationBoyOriginal 		= boys[0].transform.rotation;
 	}
 	
@@ -311,11 +311,11 @@ public class CharacterSelector : MonoBehaviour
 		boys[posboy].GetComponent<Character> ().enabled = false;
 		boys[posboy].GetComponent<CharacterControllerUser> ().enabled = false;
 		boys[posboy].GetComponent<Character> ().enabled =true;
-		girls[posgirl].GetComponent<Character> ().MoveVector = new Vector3 (0,0,0);
+		girls[posgirl].GetComponent<Character> ().MoveVector = Vector3.zero;
 		girls [ posgirl].GetComponent<Character> ().enabled = false;
 		girls [ posgirl].GetComponent<CharacterControllerUser> ().enabled =	false;
 		girls [ posgirl].GetComponent<Character> ().enabled =	true;
-		girls[posgirl].GetComponent<Character> ().MoveVector = new Vector3 (0,0,0);
+		girls[posgirl].GetComponent<Character> ().MoveVector = Vector3.zero;
 		girls [ posgirl].transform.position = posGirlOriginal;
 		girls[posgirl].transform.rotation = Quaternion.Slerp(transform.rotation, rotationGirlOriginal, Time.time * 1.0F);
 	}

@@ -95,24 +95,24 @@ public class Configuration : MonoBehaviour
 
 	public void ToggleTree(bool active)
 	{
-		PlayerPrefs.SetInt("showTree", (active == true) ? (1) : (0));
+		PlayerPrefs.SetInt("showTree", active ? 1 : 0);
 	}
 
 	public void ToggleNPC(bool active)
 	{
-		PlayerPrefs.SetInt("showNPC", (active == true) ? (1) : (0));
+		PlayerPrefs.SetInt("showNPC", active ? 1 : 0);
 	}
 
 	public void ToggleEffects(bool active)
 	{
-		PlayerPrefs.SetInt("showEffects", (active == true) ? (1) : (0));
+		PlayerPrefs.SetInt("showEffects", active ? 1 : 0);
 	}
 
 	private bool SetupToggleButton(string toggle, string pref, bool defaultState)
 	{
 		
-		transform.Find(toggle).GetComponent<Toggle>().isOn = PlayerPrefs.GetInt(pref, (defaultState == true) ? (1) : (0)) == 1;
-		return (PlayerPrefs.GetInt(pref, (defaultState == true) ? (1) : (0)) == 1);
+		transform.Find(toggle).GetComponent<Toggle>().isOn = PlayerPrefs.GetInt(pref, defaultState ? 1 : 0) == 1;
+		return (PlayerPrefs.GetInt(pref, defaultState ? 1 : 0) == 1);
 	}
 
 	public static string GetGameObjectPath(GameObject obj)

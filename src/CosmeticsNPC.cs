@@ -22,15 +22,15 @@ public class CosmeticsNPC : MonoBehaviour {
 	}
 	public GameObject[]  FillArray(string CollectioName)
 	{
-		var array = new GameObject[gameObject.transform.Find(CollectioName).gameObject.transform.childCount];
-		for (int i = 0; i < gameObject.transform.Find(CollectioName).gameObject.transform.childCount; i++)
+		var array = new GameObject[transform.Find(CollectioName).childCount];
+		for (int i = 0; i < transform.Find(CollectioName).childCount; i++)
 		{
-			array[i] = gameObject.transform.Find(CollectioName).gameObject.transform.GetChild(i).gameObject;
+			array[i] = transform.Find(CollectioName).GetChild(i).gameObject;
 		}
 		return array;
 	}
 	public int GetArraySize(string CollectioName)
 	{
-		return  gameObject.transform.Find(CollectioName).gameObject.transform.childCount;
+		return  transform.Find(CollectioName).childCount;
 	}
 }

@@ -12,11 +12,9 @@ public class EventDay : MonoBehaviour
     {
         var today = DateTime.Today;
 
-        var date = new DateTime(today.Year, today.Month, today.Day);
-
-        Console.WriteLine($"{date.ToString("dddd")}     {today.DayOfYear}     {today.Month}     {today.Day}");
-        Debug.Log(date.ToString("dddd") + "     " + today.DayOfYear + "     " + today.Month + "     " + today.Day);
-        if (date.DayOfWeek == DayOfWeek.Saturday || date.DayOfWeek == DayOfWeek.Sunday)
+        Console.WriteLine($"{today.ToString("dddd")}     {today.DayOfYear}     {today.Month}     {today.Day}");
+        Debug.Log(today.ToString("dddd") + "     " + today.DayOfYear + "     " + today.Month + "     " + today.Day);
+        if (today.DayOfWeek == DayOfWeek.Saturday || today.DayOfWeek == DayOfWeek.Sunday)
         {
             gameObject.SetActive(true);
         }

@@ -461,8 +461,8 @@ public class EventGhost : MonoBehaviour
 
     public void ShowTitlePanel(int id)
     {
-        TitleText[0].gameObject.GetComponent<Text>().text = LanguageManager.GetText("ghost_chapter") + " " +  id;
-        TitleText[1].gameObject.GetComponent<Text>().text = LanguageManager.GetText("ghost_chaptert" + id);
+        TitleText[0].GetComponent<Text>().text = LanguageManager.GetText("ghost_chapter") + " " +  id;
+        TitleText[1].GetComponent<Text>().text = LanguageManager.GetText("ghost_chaptert" + id);
         PanelText.SetActive(true);
     }
 

@@ -88,7 +88,7 @@ public class GameEvent : MonoBehaviour
     public void RestarObjects() {
 
         for (int i = 0; i < ObjectCollection.transform.childCount; i ++){
-            ObjectCollection.transform.GetChild(i).transform.gameObject.SetActive(true);
+            ObjectCollection.transform.GetChild(i).gameObject.SetActive(true);
         }
     }
 }

@@ -23,7 +23,7 @@ public class LugarDeInteres : MonoBehaviour
     {
         if (otro.gameObject.tag == "Player")
         {
-            texto.text = "" + textoADecir;
+            texto.text = textoADecir;
             animador.SetTrigger("Intro");
         }
     }

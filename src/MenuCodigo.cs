@@ -264,22 +264,22 @@ public class MenuCodigo : MonoBehaviour
     public void ToggleTree(bool active)
 	{
         Arboles.SetActive(active);
-        PlayerPrefs.SetInt("showTree", active == true ? 1 : 0);
+        PlayerPrefs.SetInt("showTree", active ? 1 : 0);
     }
 	public void ToggleNPC(bool active)
 	{
 		NPC.SetActive(active);
-		PlayerPrefs.SetInt("showNPC", active == true ? 1 : 0);
+		PlayerPrefs.SetInt("showNPC", active ? 1 : 0);
     }
     public void ToggleEffects(bool active)
     {
-        PlayerPrefs.SetInt("showEffects", active == true ? 1 : 0);
+        PlayerPrefs.SetInt("showEffects", active ? 1 : 0);
         ShutdownEffects(active);
     }
     bool SetupToggleButton(string toggle, string pref, bool defaultState)
 	{
-		transform.Find(toggle).GetComponent<Toggle>().isOn = (PlayerPrefs.GetInt(pref, defaultState == true ? 1 : 0) == 1);
-		return PlayerPrefs.GetInt(pref, defaultState == true ? 1 : 0) == 1;
+		transform.Find(toggle).GetComponent<Toggle>().isOn = (PlayerPrefs.GetInt(pref, defaultState ? 1 : 0) == 1);
+		return PlayerPrefs.GetInt(pref, defaultState ? 1 : 0) == 1;
 	}
 	public static string GetGameObjectPath(GameObject obj)
 	{
@@ -347,7 +347,7 @@ public class MenuCodigo : MonoBehaviour
 		Application.targetFrameRate = 30;
 		QualitySettings.vSyncCount = 0;
 		QualitySettings.antiAliasing = 0;
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 
     //post effects
@@ -395,7 +395,7 @@ public class MenuCodigo : MonoBehaviour
 
     public void OpenURL(string url)
     {
-        Application.OpenURL(string.Empty + url);
+        Application.OpenURL(url);
     }
 
     //Resolution
@@ -472,7 +472,7 @@ public class MenuCodigo : MonoBehaviour
         }
         finally
         {
-            sprite1.sprite = Sprite.Create(www.texture, new Rect(0f, 0f, www.texture.width, www.texture.height), new Vector2(0f, 0f));
+            sprite1.sprite = Sprite.Create(www.texture, new Rect(0f, 0f, www.texture.width, www.texture.height), Vector2.zero);
             www.Dispose();
         }
     }

@@ -50,7 +50,7 @@ public class MenuExtras : MonoBehaviour {
 
     public void OpenURL(string url)
     {
-        Application.OpenURL(string.Empty + url);
+        Application.OpenURL(url);
     }
     IEnumerator Load()
     {

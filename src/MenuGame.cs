@@ -300,7 +300,7 @@ public class MenuGame : MonoBehaviour
     public void OpenURL(string url)
     {
         PlayMenuSound();
-        Application.OpenURL(string.Empty + url);
+        Application.OpenURL(url);
     }
 
     public void ChangePanel(int newPanel)
@@ -482,7 +482,7 @@ public class MenuGame : MonoBehaviour
         Application.targetFrameRate = 60;
         QualitySettings.vSyncCount = 0;
         QualitySettings.antiAliasing = 0;
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
     //apagar usar efectos
     public void ShutdownEffects(bool acction)
@@ -615,10 +615,9 @@ public class MenuGame : MonoBehaviour
 		}
 		finally
 		{
-			sprite1.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0, 0));
+			sprite1.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), Vector2.zero);
 			www.Dispose();
 		}
-		yield break;
 	}
 	IEnumerator LoadChangelog()
 	{
@@ -632,7 +631,6 @@ public class MenuGame : MonoBehaviour
 			textoChangelogs.text = www.text;
 			www.Dispose();
 		}
-	yield break;
 	}
 
     public void ChangeInputMetod(bool action)

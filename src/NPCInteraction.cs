@@ -178,7 +178,7 @@ public class NPCInteraction : MonoBehaviour {
     /// </summary>
     void Update() {
         if (playerStay && isLive) {
-            var playerPosition = PlayerGame.gameObject.transform.position;
+            var playerPosition = PlayerGame.transform.position;
             playerPosb = playerPosition;
             var npcPosition = NPC.transform.position;
             // Y is zeroed so the NPC only turns about the vertical axis and never tilts toward the
@@ -206,7 +206,7 @@ public class NPCInteraction : MonoBehaviour {
                         Player.GetComponent<CharacterControllerUser>().enabled = false;
                         NPC.GetComponent<Animator>().SetTrigger("Hi");
                         getPanelText();
-                        camaraScript.setCameraPosition(new Vector3(CamaraPosition.transform.position.x, CamaraPosition.transform.position.y, CamaraPosition.transform.position.z), CamaraPosition.transform.rotation);
+                        camaraScript.setCameraPosition(CamaraPosition.transform.position, CamaraPosition.transform.rotation);
                         Player.GetComponent<Animator>().SetTrigger("Hi");
                         isConversation = true;
 
@@ -238,7 +238,7 @@ public class NPCInteraction : MonoBehaviour {
                 else {
                     firtsPlaces = null;
                 }
-                NPC.GetComponent<NPCnav>().SetTarget(Player.gameObject.transform);
+                NPC.GetComponent<NPCnav>().SetTarget(Player.transform);
                 // Speed is 0.2 while following and 0.1 when back on its own route.
                 NPC.GetComponent<NavMeshAgent>().speed = 0.2f;
                 isFollowPlayer = true;
@@ -294,12 +294,11 @@ public class NPCInteraction : MonoBehaviour {
    /// half a second.
    /// </summary>
    IEnumerator TextAnimation( string textAnim,Text conversation) {
-        string text = textAnim;
         conversation.text= string.Empty;
 
-        for (int i = 0; i < text.Length; i++)
+        for (int i = 0; i < textAnim.Length; i++)
         {
-            conversation.text += text[i];
+            conversation.text += textAnim[i];
             yield return new WaitForSeconds(0.010f);
         }
     }

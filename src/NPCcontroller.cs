@@ -124,7 +124,7 @@ public class NPCcontroller : MonoBehaviour
         Animator = GetComponent<Animator>();
         NPCnav = GetComponent<NPCnav>();
         helper = GetComponent<RagdollHelper>();
-        cosmeticsNPC = GameObject.Find("ObjectsCollections").gameObject.GetComponent<CosmeticsNPC>();
+        cosmeticsNPC = GameObject.Find("ObjectsCollections").GetComponent<CosmeticsNPC>();
         if (CosmeticID == 0)
         {
             PrimaryHair.SetActive(true);
@@ -224,19 +224,19 @@ public class NPCcontroller : MonoBehaviour
         else
         {
             Animator.SetFloat("HorizontalSpeed", 0);
-            moveVector = new Vector3(0, 0, 0);
+            moveVector = Vector3.zero;
             controller.Move(moveVector);
         }
 
         if (playerStay == true && isLive == true)
         {
             //tracking player pos
-            playerPosb = PlayerGame.gameObject.transform.position;
+            playerPosb = PlayerGame.transform.position;
 
-            Vector3 currentPos = this.gameObject.transform.position;
+            Vector3 currentPos = transform.position;
             Vector3 targetDirection = new Vector3(playerPosb.x - currentPos.x, 0, playerPosb.z - currentPos.z);
             rotation = Quaternion.LookRotation(targetDirection);
-            npcPosb = this.gameObject.transform.position;
+            npcPosb = transform.position;
             transform.rotation = Quaternion.Slerp(transform.rotation, rotation, Time.deltaTime * 5);
 
  
@@ -354,7 +354,7 @@ public class NPCcontroller : MonoBehaviour
                 {
                     CurrentPlaces = GetComponent<NPCnav>().GetCurrentTarget();
                 }
-                GetComponent<NPCnav>().SetTarget(Player.gameObject.transform);
+                GetComponent<NPCnav>().SetTarget(Player.transform);
                 AIDisableEnable(false);
                 controller.Move(Vector3.zero);
                 canWalk = false;
@@ -368,7 +368,7 @@ public class NPCcontroller : MonoBehaviour
             if (distancia < 2.3f)
             {
 
-                GameState.Instance.CreateSound(other.GetComponent<Weapon>().hitAudio, this.gameObject.transform.position, 90, 110, 1, 20);
+                GameState.Instance.CreateSound(other.GetComponent<Weapon>().hitAudio, transform.position, 90, 110, 1, 20);
                 canWalk = false;
                 this.GetComponent<CharacterController>().enabled = false;
                 NPCnav.target = null;
@@ -527,7 +527,7 @@ public class NPCcontroller : MonoBehaviour
                     {
                         firtsPlaces = null;
                     }
-                    GetComponent<NPCnav>().SetTarget(Player.gameObject.transform);
+                    GetComponent<NPCnav>().SetTarget(Player.transform);
                     GetComponent<UnityEngine.AI.NavMeshAgent>().speed = 0.4f;
                     isFollowPlayer = true;
                     GameState.Instance.NPCFollowing++;
@@ -639,7 +639,7 @@ public class NPCcontroller : MonoBehaviour
     public void SetCameraPosition(Vector3 newPosition, Quaternion newRotation)
     {
         GameObject mainCameraPos = GameState.Instance.MainCameraGame.transform.Find("Pivot/MainCamera").gameObject;
-        originalPos = new Vector3(mainCameraPos.transform.position.x, mainCameraPos.transform.position.y, mainCameraPos.transform.position.z);
+        originalPos = mainCameraPos.transform.position;
         originalRot = mainCameraPos.transform.rotation;
         mainCameraPos.transform.position = newPosition;
         mainCameraPos.transform.rotation = Quaternion.Slerp(transform.rotation, newRotation, Time.time * 1);

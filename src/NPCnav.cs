@@ -46,7 +46,7 @@ public class NPCnav : MonoBehaviour
                     Character.value = agent.desiredVelocity;
                 }
                 else {
-                    Character.value = new Vector3(0f, 0f, 0f);
+                    Character.value = Vector3.zero;
                 }
               
 

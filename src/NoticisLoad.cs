@@ -98,7 +98,6 @@ public class NoticisLoad : MonoBehaviour
         {
             texto.text = www.text;
         }
-        yield break;
     }
     IEnumerator LoadImage()
     {
@@ -109,9 +108,8 @@ public class NoticisLoad : MonoBehaviour
         }
         finally
         {
-            sprite1.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0, 0));
+            sprite1.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), Vector2.zero);
         }
-        yield break;
     }
     IEnumerator LoadChangelog()
     {
@@ -124,7 +122,6 @@ public class NoticisLoad : MonoBehaviour
         {
             texto.text = www.text;
         }
-        yield break;
     }
 
     public void botonNoticia()

@@ -65,10 +65,10 @@ namespace EnterExit
 			{
 				salirmovil = false;
 				// The player reappears at this vehicle's SpawnPoint child.
-				Human.transform.position = GetComponentInChildren<SpawnPoint>().gameObject.transform.position;
+				Human.transform.position = GetComponentInChildren<SpawnPoint>().transform.position;
 
-				UIMobil.gameObject.SetActive(false);
-				CammaraAuto.gameObject.SetActive(false);
+				UIMobil.SetActive(false);
+				CammaraAuto.SetActive(false);
 				CammaraAutoOutside.SetActive(false);
 				Script.enabled = false;
 				AutoScript.enabled = false;
@@ -83,8 +83,8 @@ namespace EnterExit
 				}
 				else
 				{
-					GUIPrincipal.gameObject.SetActive(true);
-					UIMobilPrincipal.gameObject.SetActive(true);
+					GUIPrincipal.SetActive(true);
+					UIMobilPrincipal.SetActive(true);
 				}
 				
 				Human.SetActive(true);
@@ -143,21 +143,21 @@ namespace EnterExit
 				}
 				else
 				{
-					GUIPrincipal.gameObject.SetActive(false);
-					UIMobilPrincipal.gameObject.SetActive(false);
+					GUIPrincipal.SetActive(false);
+					UIMobilPrincipal.SetActive(false);
 				}
 				
 				entrar = false;
 				Human.SetActive(false);
-				CammaraAuto.gameObject.SetActive(true);
-				UIMobil.gameObject.SetActive(true);
+				CammaraAuto.SetActive(true);
+				UIMobil.SetActive(true);
 				Script.enabled = true;
 				AutoScript.enabled = true;
 				AutoScriptSound.enabled = true;
 				// Exit, lights and camera keys stay ignored until Waiting sets isinvehicle after
 				// Timetoinsure seconds.
 				StartCoroutine(Waiting());
-				Human.transform.position = GetComponentInChildren<SpawnPoint>().gameObject.transform.position;
+				Human.transform.position = GetComponentInChildren<SpawnPoint>().transform.position;
 
 			}
 		}
