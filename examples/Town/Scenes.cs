@@ -22,7 +22,7 @@ public static partial class Scenes
 
     static Vector3 V(float x, float y, float z) { return new Vector3(x, y, z); }
 
-    static GameObject Go(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0, bool active = true, string tag = null)
+    public static GameObject Go(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0, bool active = true, string tag = null)
     {
         var g = new GameObject(name);
         if (parent != null) g.transform.SetParent(parent.transform, false);
@@ -73,7 +73,7 @@ public static partial class Scenes
     }
 
     // UI: a Text (with a TextoUI when it has a language key), buttons with a "Text" label.
-    static Text Label(GameObject parent, string name, string key = null, string text = "")
+    public static Text Label(GameObject parent, string name, string key = null, string text = "")
     {
         var g = Go(name, parent);
         g.AddComponent<RectTransform>();
@@ -83,14 +83,14 @@ public static partial class Scenes
         return t;
     }
 
-    static Image Img(GameObject parent, string name)
+    public static Image Img(GameObject parent, string name)
     {
         var g = Go(name, parent);
         g.AddComponent<RectTransform>().sizeDelta = V(0, 120, 0);
         return g.AddComponent<Image>();
     }
 
-    static Button Btn(GameObject parent, string name, string key, UnityAction click, string text = null, bool active = true)
+    public static Button Btn(GameObject parent, string name, string key, UnityAction click, string text = null, bool active = true)
     {
         var g = Go(name, parent, active: active);
         g.AddComponent<RectTransform>();
@@ -101,7 +101,7 @@ public static partial class Scenes
         return b;
     }
 
-    static GameObject Tgl(GameObject parent, string name, string key, UnityAction<bool> change)
+    public static GameObject Tgl(GameObject parent, string name, string key, UnityAction<bool> change)
     {
         var g = Go(name, parent);
         g.AddComponent<RectTransform>();
@@ -112,7 +112,7 @@ public static partial class Scenes
         return g;
     }
 
-    static GameObject Sld(GameObject parent, string name, float min, float max, float value, UnityAction<float> change)
+    public static GameObject Sld(GameObject parent, string name, float min, float max, float value, UnityAction<float> change)
     {
         var g = Go(name, parent);
         g.AddComponent<RectTransform>();

@@ -5,7 +5,6 @@ using Xunit;
 // Job 9: the car (EnterExitSingle, SpawnPoint).
 public class CarTests : GameTest
 {
-    static bool Shown(string path) { return Find(path).activeInHierarchy; }
     static bool Driving { get { return Shown("CarUI") && !Player.activeSelf && Find<EnterExitSingle>("Car/EnterZone").isinvehicle; } }
 
     [Fact]

@@ -46,6 +46,7 @@ public abstract class GameTest : IDisposable
 
     protected static GameObject Find(string path) { return Host.FindPath(path); }
     protected static T Find<T>(string path) { return Host.FindPath(path).GetComponent<T>(); }
+    protected static bool Shown(string path) { return Find(path).activeInHierarchy; }
     /// <summary>Typed lines, as a player types them into the start.</summary>
     protected static void Do(params string[] lines) { foreach (var line in lines) Game.Execute(line); }
 

@@ -5,16 +5,15 @@ using UnityEngine.Audio;
 using UnityEngine.EventSystems;
 using UnityEngine.PostProcessing;
 using UnityEngine.UI;
-using UnityEngine.Events;
 using UnityStandardAssets.Cameras;
 using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
+using static Scenes;
 
 // Jobs 3 (town menu), 4 (first configuration screen), 5 (extras menu), 6 (older main menu) and
 // 29 (Android TV).
 public class MenuTests : GameTest
 {
-    static bool Shown(string path) { return Find(path).activeInHierarchy; }
 
     [Fact]
     public void TownMenuPlaysPausesResumesTeleportsGoesBackToTheMenuAndExits()
@@ -143,26 +142,6 @@ public class MenuTests : GameTest
         Assert.True(Find<Toggle>("MenuGame/Options/Controller").isOn);
     }
 
-    static GameObject Go(string name, GameObject parent = null, bool active = true)
-    {
-        var g = new GameObject(name);
-        if (parent != null) g.transform.SetParent(parent.transform, false);
-        g.SetActive(active);
-        return g;
-    }
-    static T Ui<T>(string name, GameObject parent, string key = null) where T : Component
-    {
-        var g = Go(name, parent);
-        if (key != null) { g.AddComponent<Text>(); g.AddComponent<TextoUI>().key = key; }
-        return g.AddComponent<T>();
-    }
-    static GameObject Btn(GameObject parent, string name, UnityAction click)
-    {
-        var b = Ui<Button>(name, parent);
-        b.onClick.AddListener(click);
-        return b.gameObject;
-    }
-
     [Fact]
     public void OlderMainMenuStartsEachModeAndShowsOptionsAdsNewsAndExtras()
     {
@@ -176,7 +155,7 @@ public class MenuTests : GameTest
             m.SistemaDeEvents = Go("EventSystem");
             m.SistemaDeEvents.AddComponent<EventSystem>();
             m.admob = Go("Admob").AddComponent<Admob>();
-            m.versionText = Ui<Text>("Version", menu).gameObject;
+            m.versionText = Label(menu, "Version").gameObject;
             m.Camara = Go("Camera");
             m.Camara.AddComponent<Camera>().farClipPlane = 1000;
             m.effectosArray = new[] { m.Camara.AddComponent<PostProcessingBehaviour>() };
@@ -186,40 +165,37 @@ public class MenuTests : GameTest
             m.Arboles = Go("Trees");
             m.NPC = Go("NPC");
             var opt = m.Opciones = Go("Options", active: false);
-            m.toogleEffects = Ui<Toggle>("Effects", opt).gameObject;
-            m.toogleTree = Ui<Toggle>("Trees", opt).gameObject;
-            m.qualityLabel = Ui<Text>("Quality", opt, "ui_quality").gameObject;
-            m.resolutionLabel = Ui<Text>("Resolution", opt, "ui_resolution").gameObject;
-            var quality = Ui<Slider>("QualitySlider", opt);
-            quality.maxValue = 5;
-            quality.onValueChanged.AddListener(m.ChangeShadowQuality);
-            m.sliderGraficos = quality.gameObject;
-            m.sliderResolution = Ui<Slider>("ResolutionSlider", opt).gameObject;
-            m.btnVolver = Btn(opt, "Back", m.OpcionesSalir);
+            m.toogleEffects = Tgl(opt, "Effects", null, m.ToggleEffects);
+            m.toogleTree = Tgl(opt, "Trees", null, m.ToggleTree);
+            m.qualityLabel = Label(opt, "Quality", "ui_quality").gameObject;
+            m.resolutionLabel = Label(opt, "Resolution", "ui_resolution").gameObject;
+            m.sliderGraficos = Sld(opt, "QualitySlider", 0, 5, 0, m.ChangeShadowQuality);
+            m.sliderResolution = Sld(opt, "ResolutionSlider", 0, 5, 0, m.ChangeResolution);
+            m.btnVolver = Btn(opt, "Back", null, m.OpcionesSalir).gameObject;
             m.normalAudio = new AudioMixerSnapshot { name = "Normal" };
             m.underwaterAudio = new AudioMixerSnapshot { name = "Underwater" };
             m.soruceAudioMenu = Go("Audio").AddComponent<AudioSource>();
             m.audioClipInicio = AudioClip.Create("start", 100, 1, 100, false);
             m.audioClic = AudioClip.Create("click", 100, 1, 100, false);
-            m.texto = Ui<Text>("News", menu);
-            m.textoChangelogs = Ui<Text>("Changelog", menu);
-            m.sprite1 = Ui<Image>("Picture", menu);
+            m.texto = Label(menu, "News");
+            m.textoChangelogs = Label(menu, "Changelog");
+            m.sprite1 = Img(menu, "Picture");
             m.panelNew = new[] { Go("NewsPanel"), Go("NewsList"), Go("ChangelogList") };
-            Btn(m.panelNew[0], "Close", m.CloseNewsChangeLogs);
+            Btn(m.panelNew[0], "Close", null, m.CloseNewsChangeLogs);
             m.btnPublicidad2 = Go("Ad2");
-            m.btnPlay = Btn(menu, "Play", m.IniciarJuego);
-            Btn(menu, "Fly", m.IniciarGhostcam);
-            Btn(menu, "Tour", () => m.IniciarTour(1));
-            Btn(menu, "Third", m.IniciarJuegoTercera);
-            Btn(menu, "Options", m.OpcionesVer);
-            Btn(menu, "Ad", m.BotonPublicidad);
-            Btn(menu, "NewsButton", m.Seenewandchangelogs);
-            Btn(menu, "ExtrasButton", m.OpenExtras);
-            Btn(m.Extras, "MiniGame", m.MiniGameCar);
-            m.btnMiniGame = Btn(m.panelJuego, "Start", m.StartMiniGameCar);
-            Btn(m.MiniGameCarOb, "Back", m.Back_tomenu);
-            Btn(m.MenuIngame, "Menu", m.MenuAbrir);
-            Btn(m.panelSeleccion, "Play", m.PlayGame);
+            m.btnPlay = Btn(menu, "Play", null, m.IniciarJuego).gameObject;
+            Btn(menu, "Fly", null, m.IniciarGhostcam);
+            Btn(menu, "Tour", null, () => m.IniciarTour(1));
+            Btn(menu, "Third", null, m.IniciarJuegoTercera);
+            Btn(menu, "Options", null, m.OpcionesVer);
+            Btn(menu, "Ad", null, m.BotonPublicidad);
+            Btn(menu, "NewsButton", null, m.Seenewandchangelogs);
+            Btn(menu, "ExtrasButton", null, m.OpenExtras);
+            Btn(m.Extras, "MiniGame", null, m.MiniGameCar);
+            m.btnMiniGame = Btn(m.panelJuego, "Start", null, m.StartMiniGameCar).gameObject;
+            Btn(m.MiniGameCarOb, "Back", null, m.Back_tomenu);
+            Btn(m.MenuIngame, "Menu", null, m.MenuAbrir);
+            Btn(m.panelSeleccion, "Play", null, m.PlayGame);
         });
         Host.LoadScene("OldMenu");
         Host.Frame();

@@ -61,7 +61,7 @@ public class PlayerTests : GameTest
         Assert.True(girl.Find("Armature/PelvisRoot/Hips/Spine/Spine1/Spine2/Spine3/WingsMochilas/Wings3").gameObject.activeSelf);
         Assert.True(girl.Find(Head + "HatsCollection/Hat1").gameObject.activeSelf);
         Do("click MenuGame/Selection/Switch", "click MenuGame/Selection/BoyUI/Next", "click MenuGame/Selection/BoyUI/Next");
-        Assert.True(Find("Player/Boys/Boy2").activeInHierarchy);
+        Assert.True(Shown("Player/Boys/Boy2"));
         Assert.Equal("Boy", Find<Text>("MenuGame/Selection/Switch/Text").text);
     }
 }

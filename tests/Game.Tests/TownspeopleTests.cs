@@ -77,8 +77,8 @@ public class TownspeopleTests : TalkTest
         Assert.True(hair.activeInHierarchy);
         Assert.Null(hair.GetComponent<DynamicBone>());
         Assert.False(Find("NPC/Marta/HeadBase/PrimaryHair").activeSelf);
-        Assert.True(Find("NPC/Marta/HatBase/Hat2(Clone)").activeInHierarchy);
-        Assert.True(Find("NPC/Luis/HeadBase/HairBoy1(Clone)").activeInHierarchy);
+        Assert.True(Shown("NPC/Marta/HatBase/Hat2(Clone)"));
+        Assert.True(Shown("NPC/Luis/HeadBase/HairBoy1(Clone)"));
         Assert.True(Find("NPC/Ana/HeadBase/PrimaryHair").activeSelf);
         Assert.Equal(0, Find("NPC/Ana/HatBase").transform.childCount);
     }
